@@ -1,0 +1,11 @@
+/// <summary>
+/// YES is 0, so an unset result reads as YES.
+/// </summary>
+public enum AndroidDialogResult {
+	YES,
+	NO,
+	RATED,
+	REMIND,
+	DECLINED,
+	CLOSED
+};

@@ -1,0 +1,34 @@
+/// <summary>
+/// Opt-out placement rule: this card may only go on pistols, the same as GCTP_Target_Pistol.
+/// </summary>
+class GCT_TargetPistol : CardTrait
+{
+    private CardModel.TargetedTest _testCanPlaceOptOut;
+
+    public GCT_TargetPistol()
+    {
+        _testCanPlaceOptOut = new CardModel.TargetedTest(TestCanPlaceOptOut);
+    }
+
+    public bool TestCanPlaceOptOut(CardModel target)
+    {
+        if (target.CardClass == CardClass.Gun_Pistol)
+        {
+            return true; //okay
+        }
+
+        return false; //not allowed
+    }
+
+    protected override void Enable()
+    {
+        base.Enable();
+        Model.TestCanPlaceOptOut += _testCanPlaceOptOut;
+    }
+
+    protected override void Disable()
+    {
+        base.Disable();
+        Model.TestCanPlaceOptOut -= _testCanPlaceOptOut;
+    }
+}

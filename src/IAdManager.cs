@@ -1,0 +1,50 @@
+using System;
+using UnityEngine;
+
+public enum AdStatus {
+	NoData,
+	Loading,
+	Loaded,
+	Error
+}
+
+public interface IRefreshAds {
+	void RefreshAds();
+}
+
+
+public interface IAdManager {
+
+	bool AdSupported { get; }
+
+	bool DisableBannersOnly { get; set; }
+
+	bool blocking { get; }
+
+	void CheckAdsRemoved();
+
+	void RemoveAds(Action<bool> onComplete);
+
+	void ShowAdBanner();
+
+	void HideAdBanner();
+
+	bool SupportRewardedVideo { get; }
+
+	bool SupportInterstitial { get; }
+
+	void PrepareRewardedVideo();
+
+	void PrepareInterstitial();
+
+	/// <summary>
+	/// These return a four-state AdStatus, not a bool; readiness means comparing against Loaded.
+	/// </summary>
+	AdStatus IsRewardedVideoReady { get; }
+
+	AdStatus IsInterstitialReady { get; }
+
+	void ShowRewardedVideo(Action doReward, Action doDismiss);
+
+	void ShowInterstitial(Action doDismiss);
+}
