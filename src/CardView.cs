@@ -338,7 +338,7 @@ public class CardView : MonoBehaviour {
 
       // Blank cards hide their name, class and description. Placement and traits captions still
       // follow the model.
-      if (model.CardClass == Constants.CardClass.BLANK) {
+      if (model.CardClass == CardClass.Null) {
         captionName.text = null;
         captionClass.text = null; 
         captionDescription.UnformattedText = null;

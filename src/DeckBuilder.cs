@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
 
-using Assets.Game.Cards;
 
 /// <summary>
 /// Singleton screen for editing one of the faction's decks. Editing holds the whole inventory with

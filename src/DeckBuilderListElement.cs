@@ -4,7 +4,6 @@ using UnityEngine.EventSystems;
 
 using System;
 
-using Assets.Game.Cards;
 
 /// <summary>
 /// One row per inventory card. Index points into DeckBuilder.Current.Editing.cards.

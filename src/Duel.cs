@@ -682,7 +682,8 @@ public class Duel : ShelterBehaviour
             case DuelOutcome.Win: // player has won
                 DuelInfo.Current.Outcome = DuelOutcome.Win;
                 // we don't have to clean up globals for this as the story script is responsible and will do it on entry
-                if (DuelInfo.Current.location.rewards.Length > 0)
+                // A location without reward points carries no reward lists (rewards is null).
+                if (DuelInfo.Current.location.rewards != null && DuelInfo.Current.location.rewards.Length > 0)
                     Application.LoadLevel("SceneRewards");
                 else
                     Application.LoadLevel(DuelInfo.Current.endScene);

@@ -337,7 +337,7 @@ public class DuelManager : MonoBehaviour
       return;
     }
 
-    if (model == null || model.CardClass == CardClass.Unknown)
+    if (model == null || model.CardClass == CardClass.Null)
     {
       return;
     }
@@ -1103,7 +1103,7 @@ public class DuelManager : MonoBehaviour
 
     DuelOutcome outcome = Duel.Current.CheckConditions();
 
-    if (outcome != DuelOutcome.Unresolved)
+    if (outcome != DuelOutcome.None)
     {
       DuelAction_EndDuel(outcome);
     }
@@ -1192,7 +1192,7 @@ public class DuelManager : MonoBehaviour
       }
     }
 
-    if (GamePlatform.Instance.IsRewardedVideoAdReady == AdStatus.NotReady)
+    if (GamePlatform.Instance.IsRewardedVideoAdReady == AdStatus.Unavailable)
     {
       CompleteCoroutine();
       yield break;

@@ -134,9 +134,8 @@ public class DuelState_PlayerPlay : DuelState
 		{
 			// Use immediately.
 			c.OnUse();
-			// Untargeted cards are used, taken from the hand and then killed in that order.
+			// Untargeted cards are used (an instant dies in its own OnUse), then taken from the hand.
 			Duel.Current.RemoveCardsFromHand(c, Faction.Player);
-            c.OnDie();
 			manager.DuelAction_CheckSelectableCards();
 		}
 

@@ -75,9 +75,9 @@ class GCTE_Combat_CreatureBasic : CardTrait
     public void OnKill(CardModel target)
     {
         // Overkill (target health below zero) lets the horde take the target's place, unless it
-        // has a "static" string property. An exact kill, or any kill by a static horde, just
+        // has a "Static" string property. An exact kill, or any kill by a static horde, just
         // destroys the target.
-        if (target.intProperties["health"].Value < 0 && !Model.stringProperties.ContainsKey("static"))
+        if (target.intProperties["health"].Value < 0 && !Model.stringProperties.ContainsKey("Static"))
         {
             target.intProperties["health"].Value = 0;
             DuelManager.Instance.DuelAction_Replace(Model, target);

@@ -62,7 +62,7 @@ internal class GCTE_Placement_CreatureStacking : CardTrait
         if (target.CurrentSlot.row != CardRow.EnemyDeploy)
             return false;
 
-        if (target.CardClass != CardClass.None)
+        if (target.CardClass != CardClass.Null)
         {
             if (target.Faction != Faction.Enemy)
                 return false;

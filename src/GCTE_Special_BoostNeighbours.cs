@@ -32,9 +32,7 @@ class GCTE_Special_BoostNeighbours : CardTrait
 
         // Defaults to 2 when the card defines no override.
         int boost = 2;
-        // The key tested is "Boost" but the key read is "boost"; the two lookups are case
-        // sensitive.
-        if (Model.intProperties.ContainsKey("Boost"))
+        if (Model.intProperties.ContainsKey("boost"))
         {
             boost = Model.intProperties["boost"].Value;
         }
@@ -86,7 +84,7 @@ class GCTE_Special_BoostNeighbours : CardTrait
         {
             if (c.CurrentSlot.IsValid)
             {
-                if (c.CurrentSlot.row == Model.CurrentSlot.row && c.Faction == Faction.Player)
+                if (c.CurrentSlot.row == Model.CurrentSlot.row && c.Faction == Faction.Enemy)
                 {
                     if (c.CurrentSlot.column == Model.CurrentSlot.column - 1)
                     {

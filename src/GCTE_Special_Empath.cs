@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Trait that registers this card as an empath on every other player creature and on creature
+/// Trait that registers this card as an empath on every other zombie creature and on creature
 /// children of those creatures.
 /// </summary>
 class GCTE_Special_Empath : CardTrait
@@ -34,7 +34,7 @@ class GCTE_Special_Empath : CardTrait
             {
                 continue;
             }
-            if (c.Faction == Faction.Player && c.InternalClassName == "Creature")
+            if (c.Faction == Faction.Enemy && c.InternalClassName == "Creature")
             {
                 cards.Add(c);
                 foreach (CardModel ch in c.Children)
@@ -73,7 +73,7 @@ class GCTE_Special_Empath : CardTrait
             {
                 continue;
             }
-            if (c.Faction == Faction.Player && c.InternalClassName == "Creature")
+            if (c.Faction == Faction.Enemy && c.InternalClassName == "Creature")
             {
                 cards.Add(c);
                 foreach (CardModel ch in c.Children)

@@ -82,7 +82,7 @@ class GCTE_Special_Symbiote : CardTrait
         }
         if (target.CardClass != CardClass.Null) //not the null card
         {
-            if (target.Faction != Faction.Player)
+            if (target.Faction != Faction.Enemy)
             {
                 return false;
             }
@@ -109,8 +109,8 @@ class GCTE_Special_Symbiote : CardTrait
             }
             return true;//is valid host
         }
-        // Any card whose class is Null is accepted here; OnPlace handles that case separately.
-        return true; //attaching to the null card goes through a different route (OnPlace)
+        // An empty Null slot is accepted only in the enemy deploy row; OnPlace handles that case separately.
+        return target.CurrentSlot.row == CardRow.EnemyDeploy; //attaching to the null card goes through a different route (OnPlace)
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ class GCTE_Special_Symbiote : CardTrait
             Model.ClearChildren();
             Faction faction = Faction.Enemy;
             Duel.Current.Factions[faction].Graveyard.AddTop(base.Model);
-            List<CardModel> activeCards = Duel.Current.ActiveCards;
+            LinkedList<CardModel> activeCards = Duel.Current.ActiveCards;
             activeCards.Remove(base.Model);
             base.Model.IsCurrentlyDeployed = false;
             base.Model.Reset();
@@ -231,7 +231,7 @@ class GCTE_Special_Symbiote : CardTrait
         {
             return false; //only attach in same row - not an enemy target
         }
-        if (target.Faction != Faction.Player)
+        if (target.Faction != Faction.Enemy)
         {
             return false;
         }

@@ -84,10 +84,10 @@ class GCTP_Placement_ModGunMount : CardTrait
         if (_modPending)
         {
             Model.ClearChildren();
-            Faction faction = Faction.Enemy;
-            // The card goes to the enemy graveyard even though it was placed on a player slot.
+            Faction faction = Faction.Player;
+            // The spent mount goes to its own faction's graveyard.
             Duel.Current.Factions[faction].Graveyard.AddTop(base.Model);
-            List<CardModel> activeCards = Duel.Current.ActiveCards;
+            LinkedList<CardModel> activeCards = Duel.Current.ActiveCards;
             activeCards.Remove(base.Model);
             base.Model.IsCurrentlyDeployed = false;
             base.Model.Reset();

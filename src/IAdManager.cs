@@ -1,13 +1,6 @@
 using System;
 using UnityEngine;
 
-public enum AdStatus {
-	NoData,
-	Loading,
-	Loaded,
-	Error
-}
-
 public interface IRefreshAds {
 	void RefreshAds();
 }
@@ -38,7 +31,7 @@ public interface IAdManager {
 	void PrepareInterstitial();
 
 	/// <summary>
-	/// These return a four-state AdStatus, not a bool; readiness means comparing against Loaded.
+	/// These return a three-state AdStatus, not a bool; readiness means comparing against Available.
 	/// </summary>
 	AdStatus IsRewardedVideoReady { get; }
 

@@ -226,7 +226,7 @@ public class RewardSelection : MonoBehaviour, ICancelHandler, IMenuButtonHandler
 			}
 		}
 
-		if (GamePlatform.Instance.IsRewardedVideoAdReady != AdStatus.Ready)
+		if (GamePlatform.Instance.IsRewardedVideoAdReady != AdStatus.Available)
 		{
 			// No ads ready for us, just bail out.
 			adVisible = false;
@@ -295,7 +295,7 @@ public class RewardSelection : MonoBehaviour, ICancelHandler, IMenuButtonHandler
 			}
 		}
 
-		if (GamePlatform.Instance.IsInterstitialAdReady != AdStatus.Ready)
+		if (GamePlatform.Instance.IsInterstitialAdReady != AdStatus.Available)
 		{
 			// No ads ready for us, just bail out.
 			adVisible = false;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using XamarinCompatibility.IsolatedStorage;
+using System.IO.IsolatedStorage;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -63,24 +63,30 @@ public class SessionManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// All three custom decks start from the same starting deck asset, and the collection comes
-	/// from the campaign's starting collection.
+	/// All three custom decks start as their own copies of the starting deck asset, and the
+	/// collection as a copy of the campaign's starting collection, so the loaded assets never change.
 	/// </summary>
 	public void SetUpNewCampaignSession (bool reset = false) {
 		CampaignState = new CampaignInfo();
 
 		CampaignState.customDecks = new CardList[3];
 
-		CampaignState.collectedCards = Resources.Load<CardList> (campaign.startingCollection);
-		CampaignState.customDecks[0] = Resources.Load<CardList> (campaign.startingCards);
-		CampaignState.customDecks[1] = Resources.Load<CardList> (campaign.startingCards);
-		CampaignState.customDecks[2] = Resources.Load<CardList> (campaign.startingCards);
+		CampaignState.collectedCards = CopyOf (campaign.startingCollection);
+		CampaignState.customDecks[0] = CopyOf (campaign.startingCards);
+		CampaignState.customDecks[1] = CopyOf (campaign.startingCards);
+		CampaignState.customDecks[2] = CopyOf (campaign.startingCards);
 
 		// A reset rebuilds the state but stays in the current scene; only a real first start plays
 		// the intro.
 		if (!development && !reset) {
 			StartCoroutine (DeferredSceneLoader (startupDuration, "Seq_Comic00_Intro"));
 		}
+	}
+
+	static CardList CopyOf (string path) {
+		CardList list = ScriptableObject.CreateInstance<CardList>();
+		list.Copy (Resources.Load<CardList> (path));
+		return list;
 	}
 
 	public DeckBuilderParameters GetDeckBuilderParameters (Faction faction) {
@@ -166,14 +172,11 @@ public class SessionManager : MonoBehaviour {
 
 				//NOTE: File is only saved if temp file weas successfully written
 				if (successfulSave) {
-					// The temp file is copied as text into the real save, and only then deleted.
+					// The temp file is copied byte for byte into the real save, and only then deleted.
 					// On an exception the old save may remain, and the method returns false.
 					using (IsolatedStorageFileStream inStream = new IsolatedStorageFileStream (tempPath, FileMode.Open, file))
 					using (IsolatedStorageFileStream outStream = new IsolatedStorageFileStream (savePath, FileMode.Create, file)) {
-						using (StreamReader reader = new StreamReader (inStream))
-						using (StreamWriter writer = new StreamWriter (outStream)) {
-							writer.Write (reader.ReadToEnd());
-						}
+						inStream.CopyTo (outStream);
 					}
 
 					file.DeleteFile (tempPath);

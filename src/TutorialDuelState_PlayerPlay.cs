@@ -156,10 +156,8 @@ public class TutorialDuelState_PlayerPlay : DuelState
 			// Play the card.
 			c.OnUse();
 
-			// OnUse runs before the card leaves the hand, and OnDie runs after.
+			// OnUse runs before the card leaves the hand; an instant dies in its own OnUse.
 			Duel.Current.RemoveCardsFromHand(c, Faction.Player);
-
-			c.OnDie();
 
 			// Allow disable states to process.
 			DuelManager.Instance.DuelAction_CheckSelectableCards(0.0f);

@@ -135,11 +135,11 @@ public class TutorialMap : MonoBehaviour, ICancelHandler, IMenuButtonHandler
 				// Progress counts wins, so each recorded victory unlocks the next threshold.
 				Progress++;
 				SessionManager.Instance.Save();
-
-				// The duel info is destroyed so the same win is not counted again on the next
-				// Start.
-				Destroy(DuelInfo.Current.gameObject);
 			}
+
+			// The duel info is destroyed in every case, so the same win is not counted again on
+			// the next Start and a lost duel's info doesn't carry into the next tutorial duel.
+			Destroy(DuelInfo.Current.gameObject);
 		}
 
 		// Assign completion states and setup visuals

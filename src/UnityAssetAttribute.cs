@@ -10,7 +10,7 @@ public class UnityAssetAttribute: PropertyAttribute
     public readonly Type type;
     public readonly string extension;
 
-    public UnityAssetAttribute(Type assetType, string ext)
+    public UnityAssetAttribute(Type assetType, string ext = "asset")
     {
         type = assetType;
         extension = ext;

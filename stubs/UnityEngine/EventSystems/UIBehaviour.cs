@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.EventSystems.UIBehaviour (engine stand-in): base of the UI and event system behaviours.
+namespace UnityEngine.EventSystems {
+	public abstract class UIBehaviour : MonoBehaviour {
+		protected virtual void Awake () { }
+		protected virtual void OnEnable () { }
+		protected virtual void Start () { }
+		protected virtual void OnDisable () { }
+		protected virtual void OnDestroy () { }
+		public virtual bool IsActive () { return enabled && gameObject.activeInHierarchy; }
+	}
+}
