@@ -17,7 +17,21 @@ public static partial class Scenes {
 			new[] { "Time to board up, load up and head out." }));
 		Host.RegisterScene("SceneStory", SceneStory);
 		Host.RegisterScene("SceneMap00", SceneMap00);
+		RegisterDuel();
+		RegisterTutorials();
+		RegisterRewards();
+		RegisterDeckBuilderAllies();
+		RegisterOptions();
+		RegisterCampaignEnd();
 	}
+
+	// Each group of scenes registers its builders in its own file.
+	static partial void RegisterDuel ();
+	static partial void RegisterTutorials ();
+	static partial void RegisterRewards ();
+	static partial void RegisterDeckBuilderAllies ();
+	static partial void RegisterOptions ();
+	static partial void RegisterCampaignEnd ();
 
 	/// <summary>The boot scene: the persistent managers, the startup options and music.</summary>
 	static void SceneStartup () {
