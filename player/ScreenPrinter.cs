@@ -23,6 +23,9 @@ public static class ScreenPrinter {
 			if (text == null && !clickable && go != selected) continue;
 			sb.Append(go == selected ? "> " : "  ").Append(Path(go));
 			if (!string.IsNullOrEmpty(text)) sb.Append(": ").Append(text.Replace("\n", " "));
+			if (go.GetComponent<Toggle>() is Toggle toggle) sb.Append(toggle.isOn ? " [on]" : " [off]");
+			if (go.GetComponent<Slider>() is Slider slider) sb.Append(" [").Append(slider.value).Append(']');
+			if (go.GetComponent<Button>() != null && go.GetComponent<Image>() is Image image && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
 			sb.Append('\n');
 		}
 		return sb.ToString();

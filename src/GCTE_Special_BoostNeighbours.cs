@@ -69,7 +69,7 @@ class GCTE_Special_BoostNeighbours : CardTrait
     }
 
     /// <summary>
-    /// Neighbours are recomputed each turn end; only player cards one column away in the same row
+    /// Neighbours are recomputed each turn end; only zombie cards one column away in the same row
     /// count.
     /// </summary>
     void OnTurnEnd()

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 /// <summary>
-/// Trait for a parasite that gives its stats to a player creature host and moves to another host
+/// Trait for a parasite that gives its stats to a zombie creature host and moves to another host
 /// when that host dies.
 /// </summary>
 class GCTE_Special_Symbiote : CardTrait

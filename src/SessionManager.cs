@@ -63,6 +63,16 @@ public class SessionManager : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A campaign purchase reloads the boot scene (level 0) while this instance runs on, so Start
+	/// does not run again: with a campaign already held, it goes on to the story map after the same wait.
+	/// </summary>
+	void OnLevelWasLoaded (int level) {
+		if (level == 0 && CampaignState != null && !development) {
+			StartCoroutine (DeferredSceneLoader (startupDuration, "SceneStory"));
+		}
+	}
+
+	/// <summary>
 	/// All three custom decks start as their own copies of the starting deck asset, and the
 	/// collection as a copy of the campaign's starting collection, so the loaded assets never change.
 	/// </summary>

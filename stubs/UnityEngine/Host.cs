@@ -43,6 +43,8 @@ namespace UnityEngine {
 		}
 
 		public static void Reset () {
+			// OnDestroy first, so scripts clear their static singletons (e.g. Tutorial.Current) as an unload would.
+			foreach (MonoBehaviour mb in Engine.behaviours.ToArray()) if (mb.awoken && !mb.destroyed) Engine.Call(mb, Messages.For(mb.GetType()).OnDestroy);
 			foreach (GameObject go in Engine.gameObjects) {
 				go.destroyed = true;
 				foreach (Component c in go.components) c.destroyed = true;
@@ -275,6 +277,8 @@ namespace UnityEngine {
 				var args = new object[] { sceneOrder.IndexOf(load.Key) };
 				foreach (MonoBehaviour mb in behaviours.ToArray()) if (Live(mb)) Call(mb, Messages.For(mb.GetType()).OnLevelWasLoaded, args);
 			}
+			// A load asked for while a scene loads (e.g. an additive one in Awake) completes with it, before any Update.
+			if (pendingLoads.Count > 0) ProcessLoads();
 		}
 	}
 }
