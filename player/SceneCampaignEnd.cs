@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 public static partial class Scenes {
 	/// <summary>Map 1's end: its end comic (on to the ally reward scene), map 2's intro and map 2.</summary>
@@ -40,24 +39,6 @@ public static partial class Scenes {
 				2, true, 0, 0, new[] { "Shamblers" }, 1, "Guns", "Melee", "Barricade"),
 		};
 
-		GameObject offscreen = map.offscreenMarkerRoot = Build.Child(root, "Offscreen");
-		((RectTransform)offscreen.transform).sizeDelta = new Vector2(800, 600);
-		map.offscreenMarkers = new MapLocationOffscreenMarker[map.locations.Length];
-		for (int i = 0; i < map.locations.Length; i++) {
-			GameObject marker = Build.Child(offscreen, "Marker" + (i + 1));
-			marker.AddComponent<Image>();
-			map.offscreenMarkers[i] = marker.AddComponent<MapLocationOffscreenMarker>();
-			marker.AddComponent<Text>().text = "(" + map.locations[i].title + " is off the screen)";
-			Build.FillArray(map.offscreenMarkers[i], "arrows", 8);
-		}
-
-		MapCompleteMarker complete = map.completeMarker = Build.Add<MapCompleteMarker>(root, "Complete");
-		Build.Button(complete.gameObject, "Button", "Map complete: move on", complete.OnSubmit);
-		complete.gameObject.SetActive(false);
-
-		Build.Set(map, "locationDisplay", LocationDisplay(root));
-		Build.Fill(map);
-		if (SceneManager.Current != null) SceneManager.Current.SceneRoots["Map"] = root;
-		Build.Wake();
+		FinishMap(root, map);
 	}
 }

@@ -37,6 +37,12 @@ public static partial class Scenes {
 				1, true, 0, 0, new[] { "Stragglers" }, 0, "", "", ""),
 		};
 
+		FinishMap(root, map);
+	}
+
+	/// <summary>The parts every later map has beside its locations: an offscreen marker per
+	/// location, the complete marker and the location display; the root becomes the "Map" root.</summary>
+	static void FinishMap (GameObject root, Map map) {
 		GameObject offscreen = map.offscreenMarkerRoot = Build.Child(root, "Offscreen");
 		((RectTransform)offscreen.transform).sizeDelta = new Vector2(800, 600);
 		map.offscreenMarkers = new MapLocationOffscreenMarker[map.locations.Length];
