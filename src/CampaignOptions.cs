@@ -55,7 +55,9 @@ public class CampaignOptions : MonoBehaviour, ICancelHandler, IPauseButtonHandle
 
 		if (Map.Current != null) {
 			toggleLockedPins.isOn = Map.Current.ShowLockedPins;
+			toggleLockedPins.interactable = true;
 			toggleCompletePins.isOn = Map.Current.ShowCompletePins;
+			toggleCompletePins.interactable = true;
 		}
 		else {
 			// With no map shown, the pin toggles are cleared and locked.

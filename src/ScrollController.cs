@@ -80,6 +80,7 @@ public class ScrollController : MonoBehaviour
 
 			// Update view
 			modelIndex = -1;
+			TargetModelIndex = 0;
 			// Progress is reset through the setter, which recomputes the front model and reassigns
 			// views.
 			ScrollProgress = 0;

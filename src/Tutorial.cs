@@ -157,8 +157,9 @@ public abstract class Tutorial : MonoBehaviour, ICancelHandler, IPauseButtonHand
 	
 	private IEnumerator TutorialWrapper()
 	{
-		BlockInput = true;
+		// Control first, so the selection saved is the one from before the tutorial's button.
 		HasControl = true;
+		BlockInput = true;
 		// The tutorial starts only after the scene reports it has loaded.
 		while (!SceneManager.Current.Loaded) { yield return null; }
 

@@ -60,8 +60,6 @@ public class TutorialDuelState_PlayerDiscard : DuelState_PlayerDiscard
 	/// <param name="c">C.</param>
 	public override void DoSelectCard(CardModel c)
 	{
-		PlayerSelection = c;
-
 		base.DoSelectCard(c);
 	}
 

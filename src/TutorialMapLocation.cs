@@ -78,8 +78,8 @@ public class TutorialMapLocation : MonoBehaviour, ISubmitHandler, ICancelHandler
 
 	public void HandleClick()
 	{
-		// Clicks on completed locations are ignored silently.
-		if (!completed)
+		// Clicks on completed or locked locations are ignored silently.
+		if (!completed && TutorialMap.Current.Progress >= unlockPlayable)
 		{
 			TutorialMap.Current.LocationDisplay.DisplayTutorialInfo(this, tutorialLevel);
 			AudioManager.Instance.PlayEffect(AudioManager.ClipHandle.ImpactMiss);

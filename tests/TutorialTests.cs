@@ -5,7 +5,7 @@ using Xunit;
 public class TutorialTests
 {
 	/// <summary>Boots into SceneStory on map 0 with this many tutorial locations won.</summary>
-	static void OnMapZero (int won)
+	internal static void OnMapZero (int won)
 	{
 		Harness.Fresh();
 		CampaignInfo state = Harness.NewCampaign(0);
@@ -19,7 +19,7 @@ public class TutorialTests
 
 	/// <summary>Goes through the captions (Continue when shown) until the screen shows that line
 	/// (a path, or "path: text").</summary>
-	static void Until (string line, float seconds = 120)
+	internal static void Until (string line, float seconds = 120)
 	{
 		for (float t = 0; t < seconds && !Shows(line); t += 1) {
 			if (ScreenPrinter.Find("Tutorial/Continue") != null) Harness.Click("Tutorial/Continue");
@@ -34,7 +34,7 @@ public class TutorialTests
 	}
 
 	/// <summary>Opens the hand and turns it to the card with that title, then picks it.</summary>
-	static void PickFromHand (string title)
+	internal static void PickFromHand (string title)
 	{
 		Harness.Click("Controls/Hand");
 		ScrollController scroll = ScrollController.Current;
@@ -68,7 +68,7 @@ public class TutorialTests
 	}
 
 	/// <summary>Into a tutorial duel from map 0 (its location the first playable one).</summary>
-	static void Investigate (int location)
+	internal static void Investigate (int location)
 	{
 		Harness.Click("Map/Location" + location);
 		Harness.Click("Map/Display/Investigate");
