@@ -181,11 +181,11 @@ public static partial class Scenes {
 		GameObject go = Build.Root("TurnOptions");
 		TurnOptionsHandler options = go.AddComponent<TurnOptionsHandler>();
 		Build.Text(go, "Title", "Turn options");
-		Build.Button(go, "Settings", "Settings", options.HandleSettings);
-		Build.Set(options, "removeCardsButton", Build.Button(go, "RemoveCards", "Remove own cards", options.HandleRemoveCards).gameObject);
-		Build.Button(go, "Taunt", "Taunt the zombies", options.HandleTaunt);
-		Build.Button(go, "Forfeit", "Forfeit", options.HandleForfeit);
-		Build.Set(options, "initialSelection", Build.Button(go, "OK", "OK", options.HandleOK).gameObject);
+		Build.Button(go, "Settings", "Settings", options.HandleSettings, options);
+		Build.Set(options, "removeCardsButton", Build.Button(go, "RemoveCards", "Remove own cards", options.HandleRemoveCards, options).gameObject);
+		Build.Button(go, "Taunt", "Taunt the zombies", options.HandleTaunt, options);
+		Build.Button(go, "Forfeit", "Forfeit", options.HandleForfeit, options);
+		Build.Set(options, "initialSelection", Build.Button(go, "OK", "OK", options.HandleOK, options).gameObject);
 		return options;
 	}
 

@@ -44,9 +44,9 @@ public static partial class Scenes {
 		Build.Text(go, "Title", "Paused");
 		Build.Set(options, "toggleLockedPins", Build.Toggle(go, "LockedPins", "Show locked pins", v => options.ShowLockedPins = v));
 		Build.Set(options, "toggleCompletePins", Build.Toggle(go, "CompletePins", "Show completed pins", v => options.ShowCompletePins = v));
-		Build.Button(go, "Settings", "Settings", options.HandleSettings);
-		Build.Button(go, "Exit", "Exit", options.HandleExit);
-		Build.Set(options, "initialSelection", Build.Button(go, "OK", "OK", options.HandleOK).gameObject);
+		Build.Button(go, "Settings", "Settings", options.HandleSettings, options);
+		Build.Button(go, "Exit", "Exit", options.HandleExit, options);
+		Build.Set(options, "initialSelection", Build.Button(go, "OK", "OK", options.HandleOK, options).gameObject);
 		return options;
 	}
 
@@ -60,12 +60,12 @@ public static partial class Scenes {
 		Build.Set(settings, "scrollSlider", Build.Slider(go, "ScrollSpeed", "Scroll sensitivity", 0, 4, settings.HandleScrollSpeedChange));
 		Build.Set(settings, "vibrateToggle", Build.Toggle(go, "Vibrate", "Vibrate", settings.HandleVibrateToggle));
 		Build.Set(settings, "ffwdToggle", Build.Toggle(go, "FastForward", "Fast-forward enemy turns", settings.HandleFastForwardToggle));
-		Build.Button(go, "ClearCampaign", "Clear campaign", settings.HandleClearCampaign);
-		Build.Set(settings, "restorePurchasesButton", Build.Button(go, "RestorePurchases", "Restore purchases", settings.HandleRestorePurchases).gameObject);
-		Build.Set(settings, "removeAdvertsButton", Build.Button(go, "RemoveAdverts", "Remove adverts", settings.HandleRemoveAds).gameObject);
-		Build.Set(settings, "removeBannersOnlyButton", Build.Button(go, "BannersOnly", "Show\nRewarded Ads", settings.HandleRemoveBannersOnly).gameObject);
-		Build.Set(settings, "initialSelection", Build.Button(go, "OK", "OK", settings.HandleOK).gameObject);
-		Build.Button(go, "Cancel", "Cancel", settings.HandleCancel);
+		Build.Button(go, "ClearCampaign", "Clear campaign", settings.HandleClearCampaign, settings);
+		Build.Set(settings, "restorePurchasesButton", Build.Button(go, "RestorePurchases", "Restore purchases", settings.HandleRestorePurchases, settings).gameObject);
+		Build.Set(settings, "removeAdvertsButton", Build.Button(go, "RemoveAdverts", "Remove adverts", settings.HandleRemoveAds, settings).gameObject);
+		Build.Set(settings, "removeBannersOnlyButton", Build.Button(go, "BannersOnly", "Show\nRewarded Ads", settings.HandleRemoveBannersOnly, settings).gameObject);
+		Build.Set(settings, "initialSelection", Build.Button(go, "OK", "OK", settings.HandleOK, settings).gameObject);
+		Build.Button(go, "Cancel", "Cancel", settings.HandleCancel, settings);
 		return settings;
 	}
 
@@ -74,8 +74,8 @@ public static partial class Scenes {
 		GameObject go = Build.Root("ConfirmReset");
 		ConfirmResetHandler confirm = go.AddComponent<ConfirmResetHandler>();
 		Build.Text(go, "Question", "Clear the campaign and start again?");
-		Build.Button(go, "Clear", "Clear", confirm.HandleClear);
-		Build.Set(confirm, "initialSelection", Build.Button(go, "Cancel", "Cancel", confirm.HandleCancel).gameObject);
+		Build.Button(go, "Clear", "Clear", confirm.HandleClear, confirm);
+		Build.Set(confirm, "initialSelection", Build.Button(go, "Cancel", "Cancel", confirm.HandleCancel, confirm).gameObject);
 		return confirm;
 	}
 

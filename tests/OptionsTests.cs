@@ -165,6 +165,19 @@ public class OptionsTests
 		Assert.Null(ScreenPrinter.Find("ConfirmReset/Question"));
 	}
 
+	[Fact]
+	public void TheCancelKeyClosesADialogAsItsCancelButtonDoes ()
+	{
+		Story(Harness.NewCampaign(1));
+		CampaignInfo before = Harness.Campaign;
+		AskToClear();
+		Assert.Equal("ConfirmReset/Cancel", ScreenPrinter.Path(UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject));
+		Harness.Press("Cancel");
+		Assert.Null(ScreenPrinter.Find("ConfirmReset/Question"));
+		Assert.Same(before, Harness.Campaign);
+		Assert.Equal(1, Time.timeScale);
+	}
+
 	/// <summary>The free trial duel at map 1's Petrol Station (no popups), up to the player's play.</summary>
 	static void Duel ()
 	{
