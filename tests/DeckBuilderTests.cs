@@ -8,7 +8,7 @@ public class DeckBuilderTests
 	const string List = "DeckBuilder/List/";
 
 	/// <summary>A saved new campaign on map 1, booted to the story map with the given tab shown.</summary>
-	static void BootToMapOne (string tab)
+	internal static void BootToMapOne (string tab)
 	{
 		Harness.Fresh();
 		AllySelector.selected = -1;

@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using Xunit;
@@ -8,20 +7,10 @@ using Xunit;
 /// </summary>
 public class SlipTests
 {
-	/// <summary>A saved campaign, booted to the story map.</summary>
-	static void Story (CampaignInfo state)
-	{
-		Harness.Fresh();
-		AllySelector.selected = -1;
-		Harness.WriteSave(state);
-		Harness.BootTo("SceneStory");
-		Harness.Run(1);
-	}
-
 	/// <summary>A new campaign's map 0, its walkthrough gone through with Submit.</summary>
 	static void AfterWalkthrough ()
 	{
-		Story(Harness.NewCampaign(0));
+		TutorialTests.OnMapZero(0);
 		Harness.Run(3);
 		for (int i = 0; i < 30 && !Tutorial.Current.IsComplete; i++) Harness.Press("Submit");
 		Assert.True(Tutorial.Current == null || Tutorial.Current.IsComplete);
@@ -30,8 +19,7 @@ public class SlipTests
 	[Fact]
 	public void EachBrowseStartsAtTheFirstCardAndMovesOneCardAStep ()
 	{
-		Story(Harness.NewCampaign(1));
-		Harness.Click("Shell/Tabs/Allies");
+		DeckBuilderTests.BootToMapOne("Allies");
 		Harness.Click("Allies/Ally0/Inspect");
 		for (int i = 0; i < 4; i++) { Harness.Click("Scroll/Root/Left"); Harness.Run(2); }
 		Assert.True(ScrollController.Current.ModelIndex > 1);
@@ -47,8 +35,7 @@ public class SlipTests
 	[Fact]
 	public void ThePinTogglesWorkOnTheMapAfterTheMenuWasOpenedOnAnotherTab ()
 	{
-		Story(Harness.NewCampaign(1));
-		Harness.Click("Shell/Tabs/Decks");
+		DeckBuilderTests.BootToMapOne("Decks");
 		Harness.Click("Shell/Options/Button");
 		Harness.Click("CampaignOptions/OK");
 		Harness.Click("Shell/Tabs/Map");
