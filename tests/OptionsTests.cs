@@ -60,6 +60,9 @@ public class OptionsTests
 		Harness.Click("Shell/Options/Button");
 		Harness.Click("CampaignOptions/LockedPins");
 		Assert.NotNull(ScreenPrinter.Find("Map/Location3"));
+		Harness.Click("CampaignOptions/OK");
+		Harness.Click("Shell/Tabs/Allies");
+		Harness.Click("Shell/Tabs/Options");
 		Harness.Click("CampaignOptions/Exit");
 		Assert.Equal("SceneExit", Harness.Scene);
 		Assert.Contains("The game has ended", ScreenPrinter.Print());

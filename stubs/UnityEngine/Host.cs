@@ -270,7 +270,7 @@ namespace UnityEngine {
 			pendingLoads.Clear();
 			foreach (var load in loads) {
 				if (!load.Value)
-					foreach (GameObject root in Host.RootObjects) if (!root.keepOnLoad) DestroyNow(root);
+					foreach (GameObject root in Host.RootObjects.Reverse()) if (!root.keepOnLoad) DestroyNow(root);
 				try { scenes[load.Key](); } catch (Exception e) { Report(e); }
 				if (load.Value) continue;
 				Application.loadedLevelName = load.Key;
