@@ -95,7 +95,7 @@ public class DrawController : MonoBehaviour
 		m_previousSelection = EventSystem.current.currentSelectedGameObject;
 		EventSystem.current.SetSelectedGameObject(m_blockerButton);
 
-		if (models.Length > 0)
+		if (models.Length > 1)
 		{
 			AudioManager.Instance.PlayEffect(AudioManager.ClipHandle.CardFlickMulti);
 		}
@@ -274,7 +274,7 @@ public class DrawController : MonoBehaviour
 		}
 		// scrollSeparation must be non-zero here.
 		float p = this.ScrollProgress / scrollSeparation;
-		return Mathf.Clamp(Mathf.FloorToInt(p), 0, models.Length);
+		return Mathf.Clamp(Mathf.FloorToInt(p), 0, models.Length - 1);
 	}
 
 	void Update()

@@ -43,12 +43,12 @@ public class DuelControls : MonoBehaviour
 
         // The counter changes only when a glow actually switches, so repeated calls with the same
         // value leave it unchanged.
-        if (glows[glowIndex].activeInHierarchy && !glow)
+        if (glows[glowIndex].activeSelf && !glow)
         {
             glows[glowIndex].SetActive(false);
             activeGlows--;
         }
-        if (!glows[glowIndex].activeInHierarchy && glow)
+        if (!glows[glowIndex].activeSelf && glow)
         {
             glows[glowIndex].SetActive(true);
             activeGlows++;

@@ -734,7 +734,8 @@ public class DuelManager : MonoBehaviour
   }
 
   /// <summary>
-  /// A victim that is off the table is skipped at once without the two one-second waits.
+  /// A victim that is off the table is skipped after one frame, without the two one-second waits;
+  /// the frame lets the action be queued before it completes.
   /// </summary>
   IEnumerator DuelActionCoroutine_Destroy(Coroutine blocking, CardModel victim)
   {
@@ -765,6 +766,10 @@ public class DuelManager : MonoBehaviour
       }
 
       yield return new WaitForSeconds(1);
+    }
+    else
+    {
+      yield return null;
     }
 
     CompleteCoroutine();
@@ -1194,6 +1199,8 @@ public class DuelManager : MonoBehaviour
 
     if (GamePlatform.Instance.IsRewardedVideoAdReady == AdStatus.Unavailable)
     {
+      // A frame first, so an action started with nothing ahead of it is queued before it completes.
+      yield return null;
       CompleteCoroutine();
       yield break;
     }

@@ -116,7 +116,7 @@ class GCTE_Combat_CreatureStacking : CardTrait
                         health--;
                         if (health % healthPerStack == 0)
                         {
-                            if (health <= 1 || stackDepth != 1)
+                            if (health <= 0 || stackDepth != 1)
                             {
                                 stackDepth--;
                             }

@@ -14,7 +14,7 @@ internal class GCTE_Placement_CreatureStacking : CardTrait
     private CardModel.TargetedEvent _onPlace;
     private CardModel.TargetedEvent _undoMod;
     private CardModel.TargetedEvent _onModded;
-    private CardModel.TargetedEvent _onUnmodded;
+    private CardModel.TargetedChildEvent _onUnmodded;
     private PlacementPriorityComparer _placementPriorityComparer = new PlacementPriorityComparer();
 
     /// <summary>
@@ -29,6 +29,7 @@ internal class GCTE_Placement_CreatureStacking : CardTrait
         _onPlace = OnPlace;
         _undoMod = UndoMod;
         _onModded = OnModded;
+        _onUnmodded = child => OnUnmodded(child.Value);
         Name = "Stacking";
         ShowName = true;
     }
@@ -176,6 +177,7 @@ internal class GCTE_Placement_CreatureStacking : CardTrait
         Model.TestCanPlaceOptIn += _canPlaceOptIn;
         Model.OnPlace += _onPlace;
         Model.OnModded += _onModded;
+        Model.OnUnmodded += _onUnmodded;
         // The previous DoMod and UndoMod are kept so Disable can put them back.
         _oldDoMod = Model.DoMod;
         _oldUndoMod = Model.UndoMod;
@@ -196,6 +198,7 @@ internal class GCTE_Placement_CreatureStacking : CardTrait
         Model.TestCanPlaceOptIn -= _canPlaceOptIn;
         Model.OnPlace -= _onPlace;
         Model.OnModded -= _onModded;
+        Model.OnUnmodded -= _onUnmodded;
         Model.DoMod = _oldDoMod;
         Model.UndoMod = _oldUndoMod;
         Model.PlacementPriorityComparer = null;

@@ -12,12 +12,14 @@ internal class GCTP_Combat_AmmoEmpty : CardTrait
 
 	public bool TestCanTargetOptOut(CardModel target)
 	{
-		return base.Model.intProperties["ammo"].Value > 0;
+		// A card without ammo is not held back, as Enable leaves it alone.
+		return !base.Model.intProperties.ContainsKey("ammo") || base.Model.intProperties["ammo"].Value > 0;
 	}
 
 	public void OnAttack(Fight fight)
 	{
-		base.Model.intProperties["ammo"].Value--;
+		if (base.Model.intProperties.ContainsKey("ammo"))
+			base.Model.intProperties["ammo"].Value--;
 	}
 
 	protected override void Enable()

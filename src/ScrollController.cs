@@ -419,7 +419,7 @@ public class ScrollController : MonoBehaviour
 		float pair = p / scrollSeparation;
 
 		// Rounds to the nearest card slot; e.g. progress 0.8 with separation 0.5 gives index 2.
-		return Mathf.Clamp(Mathf.RoundToInt(pair), 0, models.Length);
+		return Mathf.Clamp(Mathf.RoundToInt(pair), 0, models.Length - 1);
 	}
 
 	private float GetModelProgress(int index)

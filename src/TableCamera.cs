@@ -45,9 +45,9 @@ public class TableCamera : MonoBehaviour {
 		ResetPinch();
 
 
-		// Starts one step in from the full view: ZoomCamera subtracts the amount, so -16 grows the
+		// Starts one step in from the full view: ZoomCamera subtracts the amount, so 16 shrinks the
 		// orthographic size by 16 before the bounds clamp runs.
-		ZoomCamera(-16f);
+		ZoomCamera(16f);
     }
 	/// <summary>
 	/// Resets the camera for initialisation of the board.
@@ -370,13 +370,13 @@ public class TableCamera : MonoBehaviour {
 		//same for y axis
 		if (target.yMin < viewportBL.y) {
 			float diff = Mathf.Abs(target.yMin - viewportBL.y);
-			enforcedViewportPoint.y += diff;
+			enforcedViewportPoint.y -= diff;
 			validMove = true;
 		}
 		
 		if (target.yMax > viewportTR.y) {
 			float diff = Mathf.Abs(target.yMax - viewportTR.y);
-			enforcedViewportPoint.y -= diff;
+			enforcedViewportPoint.y += diff;
 			validMove = true;
 		}
 

@@ -108,8 +108,8 @@ public class TableCardView : CardView, IEndDragHandler, IBeginDragHandler, ILong
 	/// <param name="index">Index.</param>
 	private void SetChildrenFromNode(LinkedListNode<CardModel> node, int index) {
 		// Indexes from the end of the list to the end of the pool are cleared and hidden, so slots
-		// left by a shorter list disappear.
-		if (node == null) {
+		// left by a shorter list disappear; children beyond the pool are not shown.
+		if (node == null || index >= childObjects.Length) {
 			//hide remaining visuals/captions from the selected starting index
 			for (int i = index; i < childObjects.Length; i++) {
 				//set object's texture to null if at the end

@@ -55,7 +55,8 @@ public class TextFitter : MonoBehaviour
             }
 
             // If current word won't fit, add a new line
-            if (((totalLength + word.Length) + 1) > maxLength)
+            // The first word of a row stays on it, however long.
+            if (!first && ((totalLength + word.Length) + 1) > maxLength)
             {
                 // With maxLength 50, a row at 45 plus a five-letter word gives 45 + 5 + 1 = 51, so
                 // it wraps.

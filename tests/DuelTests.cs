@@ -303,4 +303,24 @@ public class DuelTests
 		Assert.Contains(creature, Duel.Factions[Faction.Enemy].Graveyard.Cards);
 		Assert.Equal("Null", Duel.ActiveCards.First(c => c.CurrentSlot == slot).InternalClassName);
 	}
+
+	[Fact]
+	public void ADrawScrollsToItsLastCardAndNoFurther ()
+	{
+		EnterDuel(6);
+		// Three cards leave the hand, so the next turn draws three.
+		foreach (CardModel card in Hand(Faction.Player).Take(3)) Duel.RemoveCardsFromHand(card, Faction.Player);
+		Harness.Click("Controls/EndTurn");
+		if (Duel.CurrentState == "PlayerDiscard") Harness.Click("Controls/Cancel");
+		int longest = 0;
+		Harness.RunUntil(() => {
+			DrawController draw = DrawController.Current;
+			if (draw.Models != null) {
+				Assert.InRange(draw.ModelIndex, -1, draw.Models.Length - 1);
+				longest = Math.Max(longest, draw.Models.Length);
+			}
+			return Duel.CurrentState == "PlayerPlay";
+		}, 120);
+		Assert.True(longest > 1);
+	}
 }

@@ -91,6 +91,54 @@ public class TraitTests
 		Assert.True(parasite.CurrentSlot == new CardSlot(CardRow.EnemyDeploy, 0));
 	}
 
+	[Fact]
+	public void DestroyingAZombieAlreadyOffTheTableLetsTheDuelGoOn ()
+	{
+		LoadDuel();
+		CardModel shambler = Place("Card_EC_Shambler");
+		DuelManager.Instance.DuelAction_Destroy(shambler);
+		Settle();
+		DuelManager.Instance.DuelAction_Destroy(shambler);
+		Settle();
+	}
+
+	// Stacking
+
+	[Fact]
+	public void FiveShufflersStackInOneSlotAndTheTableShowsThem ()
+	{
+		LoadDuel();
+		CardModel bottom = Place("Card_EC_Shuffler");
+		for (int i = 0; i < 4; i++) Place("Card_EC_Shuffler");
+		Assert.Equal(5, bottom.intProperties["stackDepth"].Value);
+		Assert.Equal(4, bottom.Children.Count);
+	}
+
+	[Fact]
+	public void AShufflerFightsAsAStackAgainOnceAnotherModIsTakenOff ()
+	{
+		LoadDuel();
+		CardModel shuffler = Place("Card_EC_Shuffler");
+		Place("Card_ECM_Frenzy");
+		Assert.True(shuffler.traits.Contains(CardTraitHandle.GCTE_Combat_CreatureBasic));
+		DuelManager.Instance.DuelAction_RemoveAllMods(shuffler);
+		Settle();
+		Assert.True(shuffler.traits.Contains(CardTraitHandle.GCTE_Combat_CreatureStacking));
+		Assert.False(shuffler.traits.Contains(CardTraitHandle.GCTE_Combat_CreatureBasic));
+	}
+
+	// Ammo
+
+	[Fact]
+	public void AnEmptyAmmoTraitLeavesAWeaponWithoutAmmoFreeToStrike ()
+	{
+		LoadDuel();
+		CardModel shambler = Place("Card_EC_Shambler");
+		CardModel chainLock = CardFactory.Instance.CreateCardInstance("Cards/GameCards/PlayerCards/Card_PM_ChainLock");
+		chainLock.traits.Add(CardTraitHandle.GCTP_Combat_AmmoEmpty);
+		Assert.True(chainLock.CanTargetForCombat(shambler));
+	}
+
 	// Weapon mount
 
 	[Fact]
