@@ -119,12 +119,12 @@ public struct CardListIntermediate
     }
 
     /// <summary>
-    /// The buffer must hold at least 4 bytes and is reused by each element read. The result of Read
-    /// is not checked.
+    /// The buffer must hold at least 4 bytes and is reused by each element read. A stream that ends
+    /// early throws EndOfStreamException.
     /// </summary>
     public static CardListIntermediate LoadFromStream(Stream stream, byte[] buffer)
     {
-        stream.Read(buffer, 0, 4);
+        stream.ReadExactly(buffer, 0, 4);
         int count = BitConverter.ToInt32(buffer, 0);
         CardListIntermediate intermediate = new CardListIntermediate();
         intermediate.cards = new CardListElement[count]; 

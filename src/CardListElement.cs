@@ -17,19 +17,19 @@ public struct CardListElement {
     /// <summary>
     /// Format is an Int32 length, then length chars of 2 bytes each, then an Int32 number, all in
     /// machine byte order. The buffer needs at least 4 bytes. For "Ab" the record is 4 + 2×2 + 4 =
-    /// 12 bytes.
+    /// 12 bytes. A stream that ends early throws EndOfStreamException.
     /// </summary>
     public static CardListElement LoadFromStream(Stream stream, byte[] buffer) {
         CardListElement result = new CardListElement();
-        stream.Read(buffer, 0, 4);
+        stream.ReadExactly(buffer, 0, 4);
         int cardLength = BitConverter.ToInt32(buffer, 0);
         char[] cardChars = new char[cardLength];
         for (int i = 0; i < cardLength; ++i) {
-            stream.Read(buffer, 0, 2);
+            stream.ReadExactly(buffer, 0, 2);
             cardChars[i] = BitConverter.ToChar(buffer, 0);
         }
         result.card = new String(cardChars);
-        stream.Read(buffer, 0, 4);
+        stream.ReadExactly(buffer, 0, 4);
         result.number = BitConverter.ToInt32(buffer, 0);
         return result;
     }

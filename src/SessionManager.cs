@@ -193,7 +193,7 @@ public class SessionManager : MonoBehaviour {
 				}
 			}
 		}
-		catch {}
+		catch { successfulSave = false; }
 		return successfulSave;
 	}
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using System.IO.IsolatedStorage;
 using UnityEngine;
 using Xunit;
 
@@ -38,6 +39,18 @@ public class SaveTests
 		Assert.Equal("Cards/Ä", loaded.customDecks[2].cards[0].card);
 		Assert.Equal(20, loaded.customDecks[1].cards[0].number);
 		Assert.Equal(new[] { new CardListElement("Cards/A", 130), new CardListElement("Cards/B", 20) }, loaded.collectedCards.cards);
+	}
+
+	[Fact]
+	public void ASaveThatCannotWriteTheSaveFileReportsFailure ()
+	{
+		Harness.Fresh();
+		Harness.BootTo("Seq_Comic00_Intro");
+		Assert.True(SessionManager.Instance.Save());
+		// Another reader holds the save file, so the temp file is written but cannot be copied over it.
+		using (IsolatedStorageFile file = IsolatedStorageFile.GetUserStoreForApplication())
+		using (new IsolatedStorageFileStream("SaveData/SaveData_001.dat", FileMode.Open, FileAccess.Read, FileShare.Read, file))
+			Assert.False(SessionManager.Instance.Save());
 	}
 
 	static bool[] Bits (BitArray bits)
