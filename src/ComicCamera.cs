@@ -131,9 +131,8 @@ public class ComicCamera : MonoBehaviour
             progress = interpolation.Evaluate(timer / duration);
             if (oldVP != newVP)
             {
-                // Only position is interpolated; width and height stay those of the start rect
-                // until the final assignment below.
-                Rect vp = new Rect(Mathf.Lerp(oldVP.x, newVP.x, progress), Mathf.Lerp(oldVP.y, newVP.y, progress), oldVP.width, oldVP.height);
+                // Position and size are interpolated together.
+                Rect vp = new Rect(Mathf.Lerp(oldVP.x, newVP.x, progress), Mathf.Lerp(oldVP.y, newVP.y, progress), Mathf.Lerp(oldVP.width, newVP.width, progress), Mathf.Lerp(oldVP.height, newVP.height, progress));
                 cam.rect = vp;
             }
             if (oldVisibility != newVisibility)

@@ -5,11 +5,11 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Fades the alpha of a renderer, Image or Text, checked in that order, and passes the same alpha
-/// down to every direct child.
+/// down to every direct child. An object with none of the three only passes the alpha down.
 /// </summary>
 public class ComicElementVisibility : MonoBehaviour
 {
-    private enum Mode { RenderColour, ImageColour, TextColour }
+    private enum Mode { None, RenderColour, ImageColour, TextColour }
 
     private ComicElementVisibility[] children;
     private Color c;
@@ -120,10 +120,15 @@ public class ComicElementVisibility : MonoBehaviour
                     child.Visibility = value;
                 }
 
-                // At exactly 0 the object is deactivated, and its coroutines stop with it.
+                // At exactly 0 the object is deactivated, and its coroutines stop with it. Any other
+                // value activates it again, so children come back when their parent fades in.
                 if (value == 0)
                 {
                     gameObject.SetActive(false);
+                }
+                else
+                {
+                    gameObject.SetActive(true);
                 }
             }
         }

@@ -140,8 +140,8 @@ public class ComicManager : MonoBehaviour, ICancelHandler, IPauseButtonHandler, 
             yield return null;
         }
 
-        //all current viewports shift across
-        int vp = 0;
+        //all current viewports shift across, each to the next slot
+        int vp = 1;
         foreach (ComicCamera cam in cameraChain)
         {
             if (cam.Panel != null)
@@ -240,11 +240,11 @@ public class ComicManager : MonoBehaviour, ICancelHandler, IPauseButtonHandler, 
 
         int page = currentPage;
         int counter = 0;
-        // Reassigns the current page and the ones before it from front to back, so a resolution
-        // change keeps the same pages showing.
+        // Reassigns the current page and the ones before it from front to back, up to the visible
+        // count, so a resolution change keeps the newest pages showing.
         foreach (ComicCamera cam in cameraChain)
         {
-            if (page < 0)
+            if (page < 0 || counter >= numVisibleCameras)
             {
                 break;
             } 

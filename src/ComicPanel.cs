@@ -64,9 +64,11 @@ public class ComicPanel : MonoBehaviour
     {
         // -1 means nothing is playing, so Unblock and Blocked do nothing until playback starts.
         currentSegment = -1;
+        // Awake restores each segment's state and loop count too; the segment's Reset only rewinds
+        // a loop.
         foreach (ComicTimeSegment segment in segments)
         {
-            segment.Reset();
+            segment.Awake();
         }
         Complete = false;
     }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -40,5 +41,19 @@ public class StartTests
 		Harness.Run(1);
 		Harness.Click("Comic/Controls/Skip");
 		Assert.Equal("SceneStory", Harness.Scene);
+	}
+
+	[Fact]
+	public void AtAPageSwitchTheShownPageMovesOneViewportAlong ()
+	{
+		Harness.Fresh();
+		Harness.BootTo("Seq_Comic00_Intro");
+		ComicManager comic = ScreenPrinter.Find("Comic").GetComponent<ComicManager>();
+		Harness.RunUntil(() => comic.cameras.Any(c => c.Panel == comic.panels[0]));
+		ComicCamera first = comic.cameras.Single(c => c.Panel == comic.panels[0]);
+		Rect shown = first.ViewportRect;
+		Harness.RunUntil(() => comic.panels[0].Complete);
+		Harness.Run(0.3f);
+		Assert.NotEqual(shown, first.ViewportRect);
 	}
 }
