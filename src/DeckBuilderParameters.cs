@@ -16,6 +16,6 @@ public struct DeckBuilderParameters {
 	public static DeckBuilderParameters invalid = new DeckBuilderParameters(null, null);
 	public bool IsValid
 	{
-		get { return decks == null || inventory == null; }
+		get { return decks != null && inventory != null; }
 	}
 }

@@ -87,9 +87,9 @@ public class Map : MonoBehaviour, ICancelHandler, IMenuButtonHandler {
 		Current = (Map)this;
 		int progress = Progress;
 		GameObject toSelect = null;
-		// Past the key locations, focus goes to the complete marker. Otherwise it goes to the
-		// first non-repeatable location that is unlocked.
-		if (progress > numKeyLocations) {
+		// Once the key locations are won, focus goes to the complete marker. Otherwise it goes to
+		// the first non-repeatable location that is unlocked.
+		if (progress >= numKeyLocations) {
 			toSelect = completeMarker.gameObject;
 		} else {
 			foreach (MapLocation loc in locations) {
