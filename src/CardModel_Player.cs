@@ -54,18 +54,18 @@ public class CardModel_Player : CardModel
 	/// </summary>
 	public override string GetPlacementText()
 	{
-		CardProperty<int> p;
-		int num = 0;
-		if (this.intProperties.TryGetValue("apCost", out p))
+		CardProperty<int> apCostProperty;
+		int apCost = 0;
+		if (this.intProperties.TryGetValue("apCost", out apCostProperty))
 		{
-			num = p.Value;
+			apCost = apCostProperty.Value;
 		}
-		if (num == 0)
+		if (apCost == 0)
 		{
 			return null;
 		}
 		System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-		stringBuilder.Append(num);
+		stringBuilder.Append(apCost);
 		stringBuilder.Append(" AP");
 		return stringBuilder.ToString();
 	}
