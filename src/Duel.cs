@@ -22,7 +22,7 @@ public class Duel : ShelterBehaviour
         if (Current != null)
         {
             // A second Duel destroys its own game object, so the first instance stays Current.
-            Destroy((Object)gameObject);
+            Destroy(gameObject);
         }
         else
         {

@@ -12,12 +12,12 @@ public class DuelInfo : MonoBehaviour
     {
         if (Current != null)
         {
-            Destroy((Object)gameObject);
+            Destroy(gameObject);
         }
         else
         {
             Current = this;
-            DontDestroyOnLoad((Object)gameObject);
+            DontDestroyOnLoad(gameObject);
         }
     }
     private void OnDestroy()
