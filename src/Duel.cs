@@ -331,7 +331,7 @@ public class Duel : ShelterBehaviour
         {
             // One slot per Faction value, indexed by the enum's integer; this assumes Faction's
             // values are 0, 1 and 2.
-            _factions = new FactionCards[3];
+            _factions = new FactionCards[(int)Faction.COUNT];
             for (int i = 0; i < _factions.Length; i++)
                 _factions[i] = new FactionCards();
         }
