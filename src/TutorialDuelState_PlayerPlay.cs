@@ -133,7 +133,7 @@ public class TutorialDuelState_PlayerPlay : DuelState
 
 		// Card selected, so we are going to play a card.
 		// We may need a target though.
-		CardModel target = null;
+		CardModel newPlayerSelection = null;
 		// Cleared first, so a stale target list never stays active.
 		Duel.Current.SelectableCards = null;
 		if (c.IsTargeted)
@@ -144,7 +144,7 @@ public class TutorialDuelState_PlayerPlay : DuelState
 			if (targets != null)
 			{
 				// Keep the card selected while the player picks a target.
-				target = c;
+				newPlayerSelection = c;
 				SceneManager.Current.SetUIState("pending");
 
 				// Copy the selected array to the selected list.
@@ -163,7 +163,7 @@ public class TutorialDuelState_PlayerPlay : DuelState
 			DuelManager.Instance.DuelAction_CheckSelectableCards(0.0f);
 		}
 		
-		base.OnPlayerSelectionChange(target);
+		base.OnPlayerSelectionChange(newPlayerSelection);
 	}
 	#endregion
 }
