@@ -27,8 +27,8 @@ public class TutorialDuelState_EnemyDraw : DuelState
 		Duel.Current.EnemyDrawModifier = 0;
 		if (count > 0)
 		{
-			int drawN = Duel.Current.DrawCardsToHand(count, out drawn, Faction.Enemy);
-			if (drawN == 0)
+			int numDrawn = Duel.Current.DrawCardsToHand(count, out drawn, Faction.Enemy);
+			if (numDrawn == 0)
 			{
 				// Nothing was drawn, so the state ends at once without showing the draw display.
 				Complete = true;
