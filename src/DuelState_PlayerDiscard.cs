@@ -16,9 +16,9 @@ public class DuelState_PlayerDiscard : DuelState
 	{
 		// Deck size minus the cards needed to refill to five; e.g. deck 3, hand 1 needs 4, giving
 		// -1, so there is no discard prompt.
-		int playerHandTarget = Duel.Current.Factions[Faction.Player].DuelDeck.Count - (5 - Duel.Current.Factions[Faction.Player].Hand.Count);
+		int faceDownLeft = Duel.Current.Factions[Faction.Player].DuelDeck.Count - (5 - Duel.Current.Factions[Faction.Player].Hand.Count);
 		
-		if (Duel.Current.Factions[Faction.Player].Hand.Count == 0 || playerHandTarget <= 0)
+		if (Duel.Current.Factions[Faction.Player].Hand.Count == 0 || faceDownLeft <= 0)
 		{
 			Complete = true;
 		}
