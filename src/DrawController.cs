@@ -60,13 +60,13 @@ public class DrawController : MonoBehaviour
 		views = new DrawCardView[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject obj = Object.Instantiate(cardPrefab);
-			obj.transform.SetParent(transform);
+			GameObject cardObject = Object.Instantiate(cardPrefab);
+			cardObject.transform.SetParent(transform);
 
-			views[i] = obj.GetComponent<DrawCardView>();
+			views[i] = cardObject.GetComponent<DrawCardView>();
 			views[i].ResetView();
 
-			obj.SetActive(false);
+			cardObject.SetActive(false);
 		}
 
 		rootObject.SetActive(false);
@@ -282,9 +282,9 @@ public class DrawController : MonoBehaviour
 		// Once scrolling reaches the end, the reveal waits completionDelay before closing itself.
 		if (scrollProgress != maxScrollProgress)
 		{
-			float v = this.ScrollProgress;
-			v += Time.deltaTime * scrollSpeed;
-			this.ScrollProgress = Mathf.Clamp(v, 0f, this.maxScrollProgress);
+			float progress = this.ScrollProgress;
+			progress += Time.deltaTime * scrollSpeed;
+			this.ScrollProgress = Mathf.Clamp(progress, 0f, this.maxScrollProgress);
 		}
 		else
 		{
