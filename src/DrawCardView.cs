@@ -31,15 +31,15 @@ public class DrawCardView : CardView
 
 	public void ResetView()
 	{
-		Vector3 v = DrawController.Current.idlePosition;
-		Vector3 r = DrawController.Current.idleRotation;
+		Vector3 position = DrawController.Current.idlePosition;
+		Vector3 rotation = DrawController.Current.idleRotation;
 
-		v.x -= DrawController.Current.offsetX;
-		v.z -= DrawController.Current.offsetZ;
-		r.y -= DrawController.Current.offsetRotation;
+		position.x -= DrawController.Current.offsetX;
+		position.z -= DrawController.Current.offsetZ;
+		rotation.y -= DrawController.Current.offsetRotation;
 
-		gameObject.transform.localPosition = v;
-		gameObject.transform.localRotation = Quaternion.Euler(r);
+		gameObject.transform.localPosition = position;
+		gameObject.transform.localRotation = Quaternion.Euler(rotation);
 		LocalProgress = 0f;
 	}
 
