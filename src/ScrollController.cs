@@ -416,10 +416,10 @@ public class ScrollController : MonoBehaviour
 	{
 		if (models == null) return 0;
 
-		float pair = p / scrollSeparation;
+		float slot = p / scrollSeparation;
 
 		// Rounds to the nearest card slot; e.g. progress 0.8 with separation 0.5 gives index 2.
-		return Mathf.Clamp(Mathf.RoundToInt(pair), 0, models.Length - 1);
+		return Mathf.Clamp(Mathf.RoundToInt(slot), 0, models.Length - 1);
 	}
 
 	private float GetModelProgress(int index)
@@ -464,11 +464,11 @@ public class ScrollController : MonoBehaviour
 		else
 		{
 			// Offset makes LocalProgress 0.5 when ScrollProgress equals this model's progress.
-			float p = 0.5f - (scrollSeparation * m);
+			float offset = 0.5f - (scrollSeparation * m);
 			views[v].Model = models[m];
 			views[v].ModelIndex = m;
 			views[v].Selectable = selectable[m];
-			views[v].ScrollOffset = p;
+			views[v].ScrollOffset = offset;
 		}
 	}
 
@@ -540,9 +540,9 @@ public class ScrollController : MonoBehaviour
 				// Only the front card can be chosen; tapping another one while idle does nothing.
 				if (view.ModelIndex == ModelIndex)
 				{
-					CardModel index = view.Model;
+					CardModel model = view.Model;
 
-					if (CanSelect != null && !CanSelect(index))
+					if (CanSelect != null && !CanSelect(model))
 					{
 						// Is selected and can't select?
 						return;
@@ -551,10 +551,10 @@ public class ScrollController : MonoBehaviour
 					{
 						if (OnSelect != null)
 						{
-							OnSelect(index);
+							OnSelect(model);
 						}
 
-						if (m_OnSelectCard != null) m_OnSelectCard.Invoke(new CardEventData(UnityEngine.EventSystems.EventSystem.current, index));
+						if (m_OnSelectCard != null) m_OnSelectCard.Invoke(new CardEventData(UnityEngine.EventSystems.EventSystem.current, model));
 						
 						Hide();
 					}
