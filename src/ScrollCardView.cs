@@ -22,8 +22,8 @@ public class ScrollCardView : CardView
 	{
 		base.ResetNavigationLinks();
 		// Neighbour links wrap around the view pool via GetCardView.
-		LinkedViews[0] = ScrollController.Current.GetCardView(index - 1);
-		LinkedViews[1] = ScrollController.Current.GetCardView(index + 1);
+		LinkedViews[(int)LinkDirection.Left] = ScrollController.Current.GetCardView(index - 1);
+		LinkedViews[(int)LinkDirection.Right] = ScrollController.Current.GetCardView(index + 1);
 	}
 
 	public void ResetView()
