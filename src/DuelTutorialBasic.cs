@@ -143,10 +143,10 @@ public class DuelTutorialBasic : DuelTutorial
         faders[CaptionTryNavigating].Visible = false;
 
         // reset to camera to default
-        TableCamera table = TableController.Current.cam;
+        TableCamera tableCamera = TableController.Current.cam;
         // Undoes whatever camera move the player made during the free eight seconds, so the arrows
         // and glows below line up with the table.
-        table.MoveToFitExtents();
+        tableCamera.MoveToFitExtents();
 
         yield return new WaitForSeconds(1);
 
