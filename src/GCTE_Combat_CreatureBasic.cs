@@ -25,7 +25,6 @@ class GCTE_Combat_CreatureBasic : CardTrait
 
     public bool TestCanTargetOptIn(CardModel target)
     {
-        bool canTarget = true;
         // Row is checked before faction, and both checks must pass.
         if (target.CurrentSlot.row != CardRow.Barricades)
         {
@@ -35,7 +34,7 @@ class GCTE_Combat_CreatureBasic : CardTrait
         {
             return false;
         }
-        return canTarget;
+        return true;
     }
 
     public void OnUseTargeted(CardModel target)

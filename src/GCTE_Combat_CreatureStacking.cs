@@ -27,7 +27,6 @@ class GCTE_Combat_CreatureStacking : CardTrait
 
     public bool TestCanTargetOptIn(CardModel target)
     {
-        bool canTarget = true;
         if (target.CurrentSlot.row != CardRow.Barricades)
         {
             return false;
@@ -36,7 +35,7 @@ class GCTE_Combat_CreatureStacking : CardTrait
         {
             return false;
         }
-        return canTarget;
+        return true;
     }
 
     public void OnUseTargeted(CardModel target)

@@ -36,7 +36,6 @@ internal class GCTE_Effect_DamageBarricade : CardTrait
 	/// </summary>
 	public bool TestCanTargetOptIn(CardModel target)
 	{
-		bool flag = true;
 		if (!target.CurrentSlot.IsValid)
 		{
 			return false;
@@ -45,7 +44,7 @@ internal class GCTE_Effect_DamageBarricade : CardTrait
 		{
 			return false;
 		}
-		return flag;
+		return true;
 	}
 
 	public void OnUseTargeted(CardModel target)

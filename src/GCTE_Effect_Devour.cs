@@ -31,7 +31,6 @@ class GCTE_Effect_Devour : CardTrait
         // After one devour, nothing else can be targeted until OnDie clears the flag.
         if (_devoured)
             return false;
-        bool has = true;
         if (target == Model)
             return false;
         if (!target.CurrentSlot.IsValid)
@@ -40,7 +39,7 @@ class GCTE_Effect_Devour : CardTrait
             return false;
         if (target.InternalClassName != "Creature")
             return false;
-        return has;
+        return true;
     }
 
 

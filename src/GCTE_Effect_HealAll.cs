@@ -20,7 +20,6 @@ class GCTE_Effect_HealAll : CardTrait
     /// </summary>
     private bool CanUseOptIn()
     {
-        bool canUse = false;
         int count = 0;
         foreach (CardModel card in Duel.Current.ActiveCards)
         {
@@ -34,7 +33,7 @@ class GCTE_Effect_HealAll : CardTrait
         }
         if (count > 0)
             return true;
-        return canUse;
+        return false;
     }
 
 

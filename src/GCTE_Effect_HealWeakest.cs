@@ -24,7 +24,6 @@ class GCTE_Effect_HealWeakest : CardTrait
 
     public bool TestCanTargetOptIn(CardModel target)
     {
-        bool has = true;
         if (!target.CurrentSlot.IsValid)
             return false;
         if (target.Faction != 0)
@@ -37,7 +36,7 @@ class GCTE_Effect_HealWeakest : CardTrait
         // Full or overhealed creatures are never targets.
         if (health.Value >= health.BaseValue)
             return false;
-        return has;
+        return true;
     }
 
     public void OnUseTargeted(CardModel target)

@@ -13,13 +13,12 @@ internal class GCTE_Effect_Resurrect : CardTrait
 
 	private bool CanUseOptIn()
 	{
-		bool result = false;
 		// Use is allowed only while the enemy graveyard holds a card, and OnUse relies on this.
 		if (Duel.Current.Factions[Faction.Enemy].Graveyard.Count > 0)
 		{
 			return true;
 		}
-		return result;
+		return false;
 	}
 
 	/// <summary>

@@ -17,7 +17,6 @@ internal class GCTE_Effect_Snatch : CardTrait
 
 	public bool TestCanTargetOptIn(CardModel target)
 	{
-		bool flag = true;
 		if (!target.CurrentSlot.IsValid || !Model.CurrentSlot.IsValid)
 		{
 			return false;
@@ -38,7 +37,7 @@ internal class GCTE_Effect_Snatch : CardTrait
 		{
 			return false;
 		}
-		return flag;
+		return true;
 	}
 
 	public void OnUseTargeted(CardModel target)

@@ -218,7 +218,6 @@ class GCTE_Special_Symbiote : CardTrait
     public bool TestCanTargetOptIn(CardModel target)
     {
         // Every check returns early on failure, so reaching here means the target is allowed.
-        bool YES = true;
         if (!Model.CanPlace(target))
         {
             return false;
@@ -244,7 +243,7 @@ class GCTE_Special_Symbiote : CardTrait
             return false; //no empty slot
         }
 
-        return YES;
+        return true;
     }
 
     /// <summary>
