@@ -35,7 +35,7 @@ class GCTE_Effect_Devour : CardTrait
             return false;
         if (!target.CurrentSlot.IsValid)
             return false;
-        if (target.Faction != 0)
+        if (target.Faction != Faction.Enemy)
             return false;
         if (target.InternalClassName != "Creature")
             return false;

@@ -23,7 +23,7 @@ class GCTE_Effect_HealAll : CardTrait
         int count = 0;
         foreach (CardModel card in Duel.Current.ActiveCards)
         {
-            if (card.Faction != 0)
+            if (card.Faction != Faction.Enemy)
                 continue;
             if (card.InternalClassName != "Creature")
                 continue;
@@ -44,7 +44,7 @@ class GCTE_Effect_HealAll : CardTrait
         {
             foreach (CardModel card in Duel.Current.ActiveCards)
             {
-                if (card.Faction == 0 && card.InternalClassName == "Creature" && card.intProperties.ContainsKey("health") && card.intProperties["health"].Value < card.intProperties["health"].BaseValue)
+                if (card.Faction == Faction.Enemy && card.InternalClassName == "Creature" && card.intProperties.ContainsKey("health") && card.intProperties["health"].Value < card.intProperties["health"].BaseValue)
                 {
                     // The heal equals the healer's own current health, or 1 if it has none. With
                     // healer health 3, an ally at 2/5 reaches 5, and an ally at 4/5 reaches 7 and

@@ -26,7 +26,7 @@ class GCTE_Effect_HealWeakest : CardTrait
     {
         if (!target.CurrentSlot.IsValid)
             return false;
-        if (target.Faction != 0)
+        if (target.Faction != Faction.Enemy)
             return false;
         if (target.InternalClassName != "Creature")
             return false;
@@ -45,7 +45,7 @@ class GCTE_Effect_HealWeakest : CardTrait
         // Unlike the other heals, placement works here whether or not this card is deployed.
         if (state == "EnemyEffects" || state == "EnemyPlace")
         {
-            if (target.Faction == 0 && target.InternalClassName == "Creature")
+            if (target.Faction == Faction.Enemy && target.InternalClassName == "Creature")
             {
                 target.intProperties["health"].Reset();
             }
