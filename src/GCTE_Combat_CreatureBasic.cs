@@ -123,7 +123,7 @@ class GCTE_Combat_CreatureBasic : CardTrait
         {
             // Sorts targets by ascending column. For example, column 2 against column 5 gives -3,
             // so column 2 comes first.
-            return (int)((x.CurrentSlot.column - y.CurrentSlot.column));
+            return x.CurrentSlot.column - y.CurrentSlot.column;
         }
     }
 }

@@ -208,7 +208,7 @@ class GCTE_Combat_CreatureStacking : CardTrait
 
         public int Compare(CardModel x, CardModel y)
         {
-            return (int)((x.CurrentSlot.column - y.CurrentSlot.column));
+            return x.CurrentSlot.column - y.CurrentSlot.column;
         }
     }
 }

@@ -6,7 +6,7 @@ internal class GCTE_Inflict_Damage : CardTrait
 
     public GCTE_Inflict_Damage()
     {
-        _onTurnStart = (CardModel.CardEvent)OnTurnStart;
+        _onTurnStart = OnTurnStart;
     }
 
     /// <summary>

@@ -4,7 +4,7 @@ internal class GCTE_Inflict_DrainAP : CardTrait
 
     public GCTE_Inflict_DrainAP()
     {
-        _onTurnEnd = (CardModel.CardEvent)OnTurnEnd;
+        _onTurnEnd = OnTurnEnd;
         Name = "Drain";
         ShowName = true;
     }

@@ -4,7 +4,7 @@ internal class GCTE_Inflict_Kamikaze : CardTrait
 
     public GCTE_Inflict_Kamikaze()
     {
-        _onTurnStart = (CardModel.CardEvent)OnTurnStart;
+        _onTurnStart = OnTurnStart;
         Name = "Kamikaze";
         ShowName = true;
     }

@@ -5,8 +5,8 @@ internal class GCTE_Inflict_StealAP : CardTrait
 
     public GCTE_Inflict_StealAP()
     {
-        _onTurnStart = (CardModel.CardEvent)OnTurnStart;
-        _onDie = (CardModel.CardEvent)OnDie;
+        _onTurnStart = OnTurnStart;
+        _onDie = OnDie;
         Name = "Steal AP";
         ShowName = true;
     }
