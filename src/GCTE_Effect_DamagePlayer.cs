@@ -11,13 +11,13 @@ internal class GCTE_Effect_DamagePlayer : CardTrait
 	public void OnUse()
 	{
 		// The player loses the card's "attack" value, or 1 when the card has none.
-		int num = 1;
+		int damage = 1;
 		if (Model.intProperties.ContainsKey("attack"))
 		{
-			num = Model.intProperties["attack"].Value;
+			damage = Model.intProperties["attack"].Value;
 		}
 		// Health is not clamped here, so it can drop below zero.
-		Duel.Current.PlayerHealth.Value -= num;
+		Duel.Current.PlayerHealth.Value -= damage;
 	}
 
 	protected override void Enable()
