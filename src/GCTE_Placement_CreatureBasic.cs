@@ -35,9 +35,9 @@ internal class GCTE_Placement_CreatureBasic : CardTrait
     {
         Model.CurrentSlot = target.CurrentSlot;
         target.CurrentSlot = CardSlot.invalid;
-        CardModel[] array = target.Children.ToArray();
+        CardModel[] mods = target.Children.ToArray();
         target.ClearChildren();
-        foreach (CardModel mod in array)
+        foreach (CardModel mod in mods)
         {
             mod.DoMod(Model);
             Model.OnModded(mod);

@@ -35,9 +35,9 @@ internal class GCTE_Placement_CreatureJumping : CardTrait
     {
         Model.CurrentSlot = target.CurrentSlot;
         target.CurrentSlot = CardSlot.invalid;
-        CardModel[] array = target.Children.ToArray();
+        CardModel[] mods = target.Children.ToArray();
         target.ClearChildren();
-        foreach (CardModel mod in array)
+        foreach (CardModel mod in mods)
         {
             mod.DoMod(Model);
             Model.OnModded(mod);
@@ -69,9 +69,9 @@ internal class GCTE_Placement_CreatureJumping : CardTrait
             // Row outweighs column: the higher row sorts first, then the lower column. Example: x
             // at row 2 col 0, y at row 1 col 4 gives (0-4) + 10*(1-2) = -14, so x comes first.
             // This holds while columns differ by less than 10.
-            int num = x.CurrentSlot.column - y.CurrentSlot.column;
-            num += 10 * (int)y.CurrentSlot.row;
-            return num - 10 * (int)x.CurrentSlot.row;
+            int result = x.CurrentSlot.column - y.CurrentSlot.column;
+            result += 10 * (int)y.CurrentSlot.row;
+            return result - 10 * (int)x.CurrentSlot.row;
         }
     }
 }

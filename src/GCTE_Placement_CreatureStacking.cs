@@ -107,10 +107,10 @@ internal class GCTE_Placement_CreatureStacking : CardTrait
             target.CurrentSlot = CardSlot.invalid;
             Duel.Current.ActiveCards.AddLast(Model);
 
-            CardModel[] array = target.Children.ToArray();
+            CardModel[] mods = target.Children.ToArray();
             target.ClearChildren();
 
-            foreach (CardModel mod in array)
+            foreach (CardModel mod in mods)
             {
                 mod.DoMod(Model);
                 Model.OnModded(mod);
