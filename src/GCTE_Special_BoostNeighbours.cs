@@ -78,8 +78,8 @@ class GCTE_Special_BoostNeighbours : CardTrait
         {
             return;
         }
-        CardModel l = null;
-        CardModel r = null;
+        CardModel left = null;
+        CardModel right = null;
         foreach (CardModel c in Duel.Current.ActiveCards)
         {
             if (c.CurrentSlot.IsValid)
@@ -88,19 +88,19 @@ class GCTE_Special_BoostNeighbours : CardTrait
                 {
                     if (c.CurrentSlot.column == Model.CurrentSlot.column - 1)
                     {
-                        l = c;
+                        left = c;
                     }
                     if (c.CurrentSlot.column == Model.CurrentSlot.column + 1)
                     {
-                        r = c;
+                        right = c;
                     }
                 }
             }
         }
-        CheckAndBoost(_left, l);
-        CheckAndBoost(_right, r);
-        _left = l;
-        _right = r;
+        CheckAndBoost(_left, left);
+        CheckAndBoost(_right, right);
+        _left = left;
+        _right = right;
     }
 
     protected override void Enable()
