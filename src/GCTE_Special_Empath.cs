@@ -50,9 +50,9 @@ class GCTE_Special_Empath : CardTrait
         {
             if (c.traits.Contains(CardTraitHandle.GCTE_Special_EmpathSubject))
             {
-                GCTE_Special_EmpathSubject b = (GCTE_Special_EmpathSubject)c.traits[CardTraitHandle.GCTE_Special_EmpathSubject];
-                b.Empaths.Remove(Model);
-                if (b.Empaths.Count == 0)
+                GCTE_Special_EmpathSubject subjectTrait = (GCTE_Special_EmpathSubject)c.traits[CardTraitHandle.GCTE_Special_EmpathSubject];
+                subjectTrait.Empaths.Remove(Model);
+                if (subjectTrait.Empaths.Count == 0)
                 {
                     c.traits.Remove(CardTraitHandle.GCTE_Special_EmpathSubject);
                 }
