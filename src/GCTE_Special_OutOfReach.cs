@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 class GCTE_Special_OutOfReach : CardTrait
 {
-    private bool _important;
+    private bool _wasImportant;
     private CardModel.TargetedTest _canTargetForCombatOptOut;
     private CardModel.TargetedTest _canBeTargetedOptOut;
 
@@ -40,7 +40,7 @@ class GCTE_Special_OutOfReach : CardTrait
     {
         base.Enable();
         // The old importance is saved so Disable can restore it.
-        _important = Model.IsImportant;
+        _wasImportant = Model.IsImportant;
         Model.IsImportant = false;
         Model.TestCanTargetForCombatOptOut += _canTargetForCombatOptOut;
         Model.TestCanBeTargetedForCombatOptOut += _canBeTargetedOptOut;
@@ -51,7 +51,7 @@ class GCTE_Special_OutOfReach : CardTrait
     protected override void Disable()
     {
         base.Disable();
-        Model.IsImportant = _important;
+        Model.IsImportant = _wasImportant;
         Model.TestCanTargetForCombatOptOut -= _canTargetForCombatOptOut;
         Model.TestCanBeTargetedForCombatOptOut -= _canBeTargetedOptOut;
         Model.stringProperties.Remove("Static");
