@@ -33,9 +33,9 @@ class GCTE_Special_Symbiote : CardTrait
         /// </summary>
         public int Compare(CardModel x, CardModel y)
         {
-            int _xIndex = x.InternalClassName == "Creature" ? x.CurrentSlot.column : x.CurrentSlot.column * 10;
-            int _yIndex = y.InternalClassName == "Creature" ? y.CurrentSlot.column : y.CurrentSlot.column * 10;
-            return _xIndex - _yIndex;
+            int xIndex = x.InternalClassName == "Creature" ? x.CurrentSlot.column : x.CurrentSlot.column * 10;
+            int yIndex = y.InternalClassName == "Creature" ? y.CurrentSlot.column : y.CurrentSlot.column * 10;
+            return xIndex - yIndex;
         }
     }
     /// <summary>
@@ -49,9 +49,9 @@ class GCTE_Special_Symbiote : CardTrait
 
         public int Compare(CardModel x, CardModel y)
         {
-            int _xIndex = x.CurrentSlot.column;
-            int _yIndex = y.CurrentSlot.column;
-            return _xIndex - _yIndex;
+            int xIndex = x.CurrentSlot.column;
+            int yIndex = y.CurrentSlot.column;
+            return xIndex - yIndex;
         }
     }
 
