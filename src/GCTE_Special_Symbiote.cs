@@ -200,10 +200,8 @@ class GCTE_Special_Symbiote : CardTrait
         if (moveImmediately)
         {
             Model.ClearChildren();
-            Faction faction = Faction.Enemy;
-            Duel.Current.Factions[faction].Graveyard.AddTop(base.Model);
-            LinkedList<CardModel> activeCards = Duel.Current.ActiveCards;
-            activeCards.Remove(base.Model);
+            Duel.Current.Factions[Faction.Enemy].Graveyard.AddTop(base.Model);
+            Duel.Current.ActiveCards.Remove(base.Model);
             base.Model.IsCurrentlyDeployed = false;
             base.Model.Reset();
             DuelManager.Instance.DuelAction_CheckDuelConditions();
