@@ -31,16 +31,15 @@ class GCTE_Effect_Devour : CardTrait
         // After one devour, nothing else can be targeted until OnDie clears the flag.
         if (_devoured)
             return false;
-        bool has = true;
         if (target == Model)
             return false;
         if (!target.CurrentSlot.IsValid)
             return false;
-        if (target.Faction != 0)
+        if (target.Faction != Faction.Enemy)
             return false;
         if (target.InternalClassName != "Creature")
             return false;
-        return has;
+        return true;
     }
 
 

@@ -24,10 +24,9 @@ class GCTE_Effect_HealWeakest : CardTrait
 
     public bool TestCanTargetOptIn(CardModel target)
     {
-        bool has = true;
         if (!target.CurrentSlot.IsValid)
             return false;
-        if (target.Faction != 0)
+        if (target.Faction != Faction.Enemy)
             return false;
         if (target.InternalClassName != "Creature")
             return false;
@@ -37,7 +36,7 @@ class GCTE_Effect_HealWeakest : CardTrait
         // Full or overhealed creatures are never targets.
         if (health.Value >= health.BaseValue)
             return false;
-        return has;
+        return true;
     }
 
     public void OnUseTargeted(CardModel target)
@@ -46,7 +45,7 @@ class GCTE_Effect_HealWeakest : CardTrait
         // Unlike the other heals, placement works here whether or not this card is deployed.
         if (state == "EnemyEffects" || state == "EnemyPlace")
         {
-            if (target.Faction == 0 && target.InternalClassName == "Creature")
+            if (target.Faction == Faction.Enemy && target.InternalClassName == "Creature")
             {
                 target.intProperties["health"].Reset();
             }

@@ -33,9 +33,9 @@ class GCTE_Special_Symbiote : CardTrait
         /// </summary>
         public int Compare(CardModel x, CardModel y)
         {
-            int _xIndex = x.InternalClassName == "Creature" ? x.CurrentSlot.column : x.CurrentSlot.column * 10;
-            int _yIndex = y.InternalClassName == "Creature" ? y.CurrentSlot.column : y.CurrentSlot.column * 10;
-            return _xIndex - _yIndex;
+            int xIndex = x.InternalClassName == "Creature" ? x.CurrentSlot.column : x.CurrentSlot.column * 10;
+            int yIndex = y.InternalClassName == "Creature" ? y.CurrentSlot.column : y.CurrentSlot.column * 10;
+            return xIndex - yIndex;
         }
     }
     /// <summary>
@@ -49,9 +49,9 @@ class GCTE_Special_Symbiote : CardTrait
 
         public int Compare(CardModel x, CardModel y)
         {
-            int _xIndex = x.CurrentSlot.column;
-            int _yIndex = y.CurrentSlot.column;
-            return _xIndex - _yIndex;
+            int xIndex = x.CurrentSlot.column;
+            int yIndex = y.CurrentSlot.column;
+            return xIndex - yIndex;
         }
     }
 
@@ -200,10 +200,8 @@ class GCTE_Special_Symbiote : CardTrait
         if (moveImmediately)
         {
             Model.ClearChildren();
-            Faction faction = Faction.Enemy;
-            Duel.Current.Factions[faction].Graveyard.AddTop(base.Model);
-            LinkedList<CardModel> activeCards = Duel.Current.ActiveCards;
-            activeCards.Remove(base.Model);
+            Duel.Current.Factions[Faction.Enemy].Graveyard.AddTop(base.Model);
+            Duel.Current.ActiveCards.Remove(base.Model);
             base.Model.IsCurrentlyDeployed = false;
             base.Model.Reset();
             DuelManager.Instance.DuelAction_CheckDuelConditions();
@@ -218,7 +216,6 @@ class GCTE_Special_Symbiote : CardTrait
     public bool TestCanTargetOptIn(CardModel target)
     {
         // Every check returns early on failure, so reaching here means the target is allowed.
-        bool YES = true;
         if (!Model.CanPlace(target))
         {
             return false;
@@ -244,7 +241,7 @@ class GCTE_Special_Symbiote : CardTrait
             return false; //no empty slot
         }
 
-        return YES;
+        return true;
     }
 
     /// <summary>
