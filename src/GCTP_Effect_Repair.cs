@@ -22,8 +22,8 @@ internal class GCTP_Effect_Repair : CardTrait
 		{
 			return false;
 		}
-		CardProperty<int> cardProperty = target.intProperties["health"];
-		if (cardProperty.Value >= cardProperty.BaseValue)
+		CardProperty<int> health = target.intProperties["health"];
+		if (health.Value >= health.BaseValue)
 		{
 			return false;
 		}

@@ -13,11 +13,11 @@ internal class GCTP_Effect_RepairWeakest : CardTrait
 		/// </summary>
 		public int Compare(CardModel x, CardModel y)
 		{
-			int num = x.intProperties["health"].BaseValue - x.intProperties["health"].Value;
-			int num2 = y.intProperties["health"].BaseValue - y.intProperties["health"].Value;
-			int num3 = x.CurrentSlot.column - y.CurrentSlot.column;
-			num3 += 10 * num2;
-			return num3 - 10 * num;
+			int xMissing = x.intProperties["health"].BaseValue - x.intProperties["health"].Value;
+			int yMissing = y.intProperties["health"].BaseValue - y.intProperties["health"].Value;
+			int order = x.CurrentSlot.column - y.CurrentSlot.column;
+			order += 10 * yMissing;
+			return order - 10 * xMissing;
 		}
 	}
 
@@ -37,7 +37,7 @@ internal class GCTP_Effect_RepairWeakest : CardTrait
 	{
 		// Repairs one damaged, non-enemy barricade each turn start, the one with the most missing
 		// health.
-		List<CardModel> list = new List<CardModel>();
+		List<CardModel> damaged = new List<CardModel>();
 		foreach (CardModel activeCard in Duel.Current.ActiveCards)
 		{
 			if (!activeCard.CurrentSlot.IsValid)
@@ -52,24 +52,24 @@ internal class GCTP_Effect_RepairWeakest : CardTrait
 					< activeCard.intProperties["health"].BaseValue
 			)
 			{
-				list.Add(activeCard);
+				damaged.Add(activeCard);
 			}
 		}
 		// With no damaged barricade there is nothing to repair.
-		if (list.Count == 0)
+		if (damaged.Count == 0)
 		{
 			return;
 		}
-		if (list.Count > 1)
+		if (damaged.Count > 1)
 		{
-			list.Sort(_targetPriorityComparer);
+			damaged.Sort(_targetPriorityComparer);
 		}
-		CardModel cardModel = list.First();
+		CardModel weakest = damaged.First();
 		// Adds "repair" and then clamps to base health. For example, 3/8 with repair 2 becomes 5.
-		cardModel.intProperties["health"].Value += Model.intProperties["repair"].Value;
-		if (cardModel.intProperties["health"].Value > cardModel.intProperties["health"].BaseValue)
+		weakest.intProperties["health"].Value += Model.intProperties["repair"].Value;
+		if (weakest.intProperties["health"].Value > weakest.intProperties["health"].BaseValue)
 		{
-			cardModel.intProperties["health"].Value = cardModel.intProperties["health"].BaseValue;
+			weakest.intProperties["health"].Value = weakest.intProperties["health"].BaseValue;
 		}
 	}
 
