@@ -17,12 +17,12 @@ internal class GCTP_Effect_GainAP : CardTrait
 	public void OnUse()
 	{
 		// Grants the card's "apMod" value, or 1 when it has none. There is no cap and no floor.
-		int num = 1;
+		int apGain = 1;
 		if (Model.intProperties.ContainsKey("apMod"))
 		{
-			num = Model.intProperties["apMod"].Value;
+			apGain = Model.intProperties["apMod"].Value;
 		}
-		Duel.Current.PlayerAP.Value += num;
+		Duel.Current.PlayerAP.Value += apGain;
 	}
 
 	protected override void Enable()
