@@ -26,20 +26,20 @@ internal class GCTP_Combat_Knockback : CardTrait
 		// Only a defender that survived and stands in the barricade row is pushed back.
 		if (defender.intProperties["health"].Value > 0 && defender.CurrentSlot.row == CardRow.Barricades)
 		{
-			System.Collections.Generic.List<CardModel> list = new System.Collections.Generic.List<CardModel>();
+			System.Collections.Generic.List<CardModel> freeSlots = new System.Collections.Generic.List<CardModel>();
 			foreach (CardModel current in Duel.Current.ActiveCards)
 			{
 				// Free enemy deploy slots are marked by Null cards; the defender is swapped onto
 				// the lowest-column one.
 				if (current.InternalClassName == "Null" && current.CurrentSlot.row == CardRow.EnemyDeploy)
 				{
-					list.Add(current);
+					freeSlots.Add(current);
 				}
 			}
-			if (list.Count != 0)
+			if (freeSlots.Count != 0)
 			{
-				list.Sort(this._placementPriorityComparer);
-				DuelManager.Instance.DuelAction_Replace(defender, System.Linq.Enumerable.First<CardModel>(list));
+				freeSlots.Sort(this._placementPriorityComparer);
+				DuelManager.Instance.DuelAction_Replace(defender, System.Linq.Enumerable.First<CardModel>(freeSlots));
 				// Short pause after the swap; if no Null card is found nothing moves.
 				DuelManager.Instance.DuelAction_Pause(1f);
 			}
