@@ -66,8 +66,8 @@ internal class GCTP_Trigger_OnAttacked : CardTrait
                 }
                 if (canBeTargeted)
                 {
-                    Fight fight2 = new Fight(Model, _attacker);
-                    DuelManager.Instance.DuelAction_Attack(fight2, Model.Title);
+                    Fight counterattack = new Fight(Model, _attacker);
+                    DuelManager.Instance.DuelAction_Attack(counterattack, Model.Title);
                     // Runs only after the counterattack has been issued; a vetoed or invalid
                     // attack leaves the mod in place.
                     DuelManager.Instance.DuelAction_RemoveMods(_subject, 1);
