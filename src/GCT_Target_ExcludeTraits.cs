@@ -20,9 +20,9 @@ class GCT_Target_ExcludeTraits : CardTrait
     {
         if (_excludes != null)
         {
-            foreach (CardTraitHandle h in _excludes)
+            foreach (CardTraitHandle handle in _excludes)
             {
-                if (target.traits.Contains(h))
+                if (target.traits.Contains(handle))
                 {
                     return false;
                 }
@@ -40,13 +40,13 @@ class GCT_Target_ExcludeTraits : CardTrait
         {
             // "Exclude" is a list of trait names separated by '|'; Enum.Parse throws on any name
             // that is not a CardTraitHandle, including an empty one.
-            string[] s = Model.stringProperties["Exclude"].Value.Split('|');
-            List<CardTraitHandle> li = new List<CardTraitHandle>();
-            foreach (string x in s)
+            string[] names = Model.stringProperties["Exclude"].Value.Split('|');
+            List<CardTraitHandle> handles = new List<CardTraitHandle>();
+            foreach (string name in names)
             {
-                li.Add((CardTraitHandle)Enum.Parse(typeof(CardTraitHandle), x));
+                handles.Add((CardTraitHandle)Enum.Parse(typeof(CardTraitHandle), name));
             }
-            _excludes = li.ToArray();
+            _excludes = handles.ToArray();
         }
         else
         {
