@@ -5,8 +5,8 @@ internal class GCT_Effect_Acid : CardTrait
 
     public GCT_Effect_Acid()
     {
-        _onTurnStart = (CardModel.CardEvent)OnTurnStart;
-        _onDie = (CardModel.CardEvent)OnDie;
+        _onTurnStart = OnTurnStart;
+        _onDie = OnDie;
         Name = "AcidEffect";
     }
 

@@ -6,7 +6,7 @@ internal class GCT_Effect_DrawCards : CardTrait
 
     public GCT_Effect_DrawCards()
     {
-        _onUse = (CardModel.CardEvent)OnUse;
+        _onUse = OnUse;
     }
 
     public void OnUse()

@@ -5,8 +5,8 @@ internal class GCT_Effect_Poison : CardTrait
 
     public GCT_Effect_Poison()
     {
-        _onTurnStart = (CardModel.CardEvent)OnTurnStart;
-        _onDie = (CardModel.CardEvent)OnDie;
+        _onTurnStart = OnTurnStart;
+        _onDie = OnDie;
         Name = "PoisonEffect";
     }
 

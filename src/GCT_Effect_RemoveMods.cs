@@ -6,7 +6,7 @@ internal class GCT_Effect_RemoveMods : CardTrait
 
     public GCT_Effect_RemoveMods()
     {
-        _onUseTargeted = (CardModel.TargetedEvent)OnUseTargeted;
+        _onUseTargeted = OnUseTargeted;
         Name = "Remove Mods";
     }
 
