@@ -84,11 +84,9 @@ class GCTP_Placement_ModGunMount : CardTrait
         if (_modPending)
         {
             Model.ClearChildren();
-            Faction faction = Faction.Player;
             // The spent mount goes to its own faction's graveyard.
-            Duel.Current.Factions[faction].Graveyard.AddTop(base.Model);
-            LinkedList<CardModel> activeCards = Duel.Current.ActiveCards;
-            activeCards.Remove(base.Model);
+            Duel.Current.Factions[Faction.Player].Graveyard.AddTop(base.Model);
+            Duel.Current.ActiveCards.Remove(base.Model);
             base.Model.IsCurrentlyDeployed = false;
             base.Model.Reset();
             // Duel conditions are rechecked only after the card has left the active list, so the
