@@ -32,36 +32,36 @@ namespace XamarinCompatibility.IsolatedStorage
             }
 
 			// A non-empty XDG_DATA_HOME wins. Otherwise the path is data_dir/.local/share.
-			string config     = Environment.GetEnvironmentVariable ("XDG_DATA_HOME");
-			if (config == null || config == string.Empty){
-				config = Path.Combine(data_dir, ".local");
-				config = Path.Combine (config, "share");
+			string data_home     = Environment.GetEnvironmentVariable ("XDG_DATA_HOME");
+			if (data_home == null || data_home == string.Empty){
+				data_home = Path.Combine(data_dir, ".local");
+				data_home = Path.Combine (data_home, "share");
 			}
 				
-			string desktop    = Environment.GetEnvironmentVariable ("XDG_CONFIG_HOME");
-			if (desktop == null || desktop == string.Empty){
+			string config_home    = Environment.GetEnvironmentVariable ("XDG_CONFIG_HOME");
+			if (config_home == null || config_home == string.Empty){
                 // Avoids appending .config twice.
                 if(data_dir.EndsWith(".config"))
                 {
-                    desktop = data_dir;
+                    config_home = data_dir;
                 }
                 else
                 {
-				    desktop  = Path.Combine (data_dir, ".config");
+				    config_home  = Path.Combine (data_dir, ".config");
                 }
 			}
 
 			switch (folder){
 			case Environment.SpecialFolder.ApplicationData:
 				// Created on first request, so callers can write immediately.
-				if (!Directory.Exists (desktop))
-					Directory.CreateDirectory (desktop);
-				return desktop;
+				if (!Directory.Exists (config_home))
+					Directory.CreateDirectory (config_home);
+				return config_home;
 			
 			case Environment.SpecialFolder.LocalApplicationData:
-				if (!Directory.Exists (config))
-					Directory.CreateDirectory (config);
-				return config;
+				if (!Directory.Exists (data_home))
+					Directory.CreateDirectory (data_home);
+				return data_home;
 			
 			case Environment.SpecialFolder.CommonApplicationData:
 				// A fixed path, returned without creating or checking it.
