@@ -66,9 +66,9 @@ public class LoadingScreen : MonoBehaviour, IRefreshAds {
 		if (AdSpace.instance != null) {
 			// The safe rect's y is a viewport fraction. Example: a 0.1 fraction of an 800 unit
 			// canvas lifts the contents by 80 plus the padding of 6.
-			float screenHeight = AdSpace.instance.GetSafeViewportRect (this).y;
-			if (screenHeight > 0) {
-				offset.y += Mathf.Ceil (m_CanvasTransform.rect.height * screenHeight);
+			float bannerHeight = AdSpace.instance.GetSafeViewportRect (this).y;
+			if (bannerHeight > 0) {
+				offset.y += Mathf.Ceil (m_CanvasTransform.rect.height * bannerHeight);
 			}
 		}
 
