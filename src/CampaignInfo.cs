@@ -181,7 +181,7 @@ public class CampaignInfo : VersionedFile {
 	/// become one Baton element with count 3.
 	/// </summary>
 	private CardListIntermediate ReadCardListIntermediateV1(Stream stream, byte[] buffer) {
-		Dictionary<string, int> map = new Dictionary<string, int>();
+		Dictionary<string, int> cardCounts = new Dictionary<string, int>();
 
 		CardListIntermediate intermediate;
 		intermediate = new CardListIntermediate();
@@ -201,16 +201,16 @@ public class CampaignInfo : VersionedFile {
 			string key = new string(characters);
 			if (cardMap.ContainsKey(key)) {
 				string cardKey = cardMap[key];
-				if (map.ContainsKey(cardKey)) {
-					map[cardKey]++;
+				if (cardCounts.ContainsKey(cardKey)) {
+					cardCounts[cardKey]++;
 				}
 				else {
-					map.Add(cardKey, 1);
+					cardCounts.Add(cardKey, 1);
 				}
 			}
 		}
 
-		foreach (KeyValuePair<string, int> kv in map) {
+		foreach (KeyValuePair<string, int> kv in cardCounts) {
 			cardElements.Add(new CardListElement(kv.Key, kv.Value));
 		}
 
