@@ -24,18 +24,18 @@ public class WP8NativePreviewBackButton : WPNFeaturePreview
 
     void OnGUI()
     {
-        float height = 120F;
-        // With height 120 the button is 120 by 48, sitting 144 from the right edge and 24 from the
+        float width = 120F;
+        // With width 120 the button is 120 by 48, sitting 144 from the right edge and 24 from the
         // top.
-        float x = Screen.width - height * 1.2f;
-        float y = height * 0.2f;
+        float x = Screen.width - width * 1.2f;
+        float y = width * 0.2f;
 
         // Shown only after another scene has been loaded.
         if(!Application.loadedLevelName.Equals(initalSceneName))
         {
             var oldColor = GUI.color;
             GUI.color = Color.green;
-            if (GUI.Button(new Rect(x, y, height, height * 0.4f), "Back"))
+            if (GUI.Button(new Rect(x, y, width, width * 0.4f), "Back"))
             {           
                 Application.LoadLevel(initalSceneName);
             }
