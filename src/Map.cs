@@ -84,7 +84,7 @@ public class Map : MonoBehaviour, ICancelHandler, IMenuButtonHandler {
 
 	private void OnEnable()
 	{
-		Current = (Map)this;
+		Current = this;
 		int progress = Progress;
 		GameObject toSelect = null;
 		// Once the key locations are won, focus goes to the complete marker. Otherwise it goes to

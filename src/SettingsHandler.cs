@@ -55,9 +55,9 @@ public class SettingsHandler :
         gameObject.SetActive(false);
 
         // Initialise UI from settings
-        volumeSlider.value = (float)EngineSettings.VolumeMusic;
+        volumeSlider.value = EngineSettings.VolumeMusic;
         sfxToggle.isOn = EngineSettings.EnableSoundEffects;
-        scrollSlider.value = (float)EngineSettings.ScrollSensitivity;
+        scrollSlider.value = EngineSettings.ScrollSensitivity;
         vibrateToggle.isOn = EngineSettings.Vibrate;
         ffwdToggle.isOn = EngineSettings.FastForwardEnemyTurns;
     }
