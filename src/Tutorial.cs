@@ -71,15 +71,15 @@ public abstract class Tutorial : MonoBehaviour, ICancelHandler, IPauseButtonHand
 		// repeated true.
 		protected set
 		{
-			bool hasControl = this.hasControl;
+			bool hadControl = this.hasControl;
 			this.hasControl = value;
 
-			if (!hasControl && value)
+			if (!hadControl && value)
 			{
 				selection = EventSystem.current.currentSelectedGameObject;
 				EventSystem.current.SetSelectedGameObject(button.gameObject);
 			}
-			if (hasControl && !value)
+			if (hadControl && !value)
 			{
 				EventSystem.current.SetSelectedGameObject(selection);
 			}
