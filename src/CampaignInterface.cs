@@ -30,9 +30,9 @@ public class CampaignInterface : MonoBehaviour {
 		// Enforced every frame so a root enabled elsewhere is turned back to match the chosen tab.
 		for (int i = 0; i < 3; i++) {
 			bool activeState = (i == active);
-			GameObject obj = SceneManager.Current.SceneRoots[rootNodes[i]].gameObject;
-			if (obj != null && obj.activeInHierarchy != activeState) {
-				obj.SetActive(activeState);
+			GameObject root = SceneManager.Current.SceneRoots[rootNodes[i]].gameObject;
+			if (root != null && root.activeInHierarchy != activeState) {
+				root.SetActive(activeState);
 			}
 		}
 	}

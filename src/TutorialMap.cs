@@ -161,12 +161,12 @@ public class TutorialMap : MonoBehaviour, ICancelHandler, IMenuButtonHandler
 		// Clears this map's saved state so the next map starts from zero.
 		SessionManager.Instance.CampaignState.mapIndex++;
 
-		GameObject obj = new GameObject("AllyRewardInfo");
+		GameObject rewardObject = new GameObject("AllyRewardInfo");
 
 		LocationCompletionStates = null;
 		Progress = 0;
 
-		AllyRewardInfo reward = obj.AddComponent<AllyRewardInfo>();
+		AllyRewardInfo reward = rewardObject.AddComponent<AllyRewardInfo>();
 		reward.allies = rewardCharacters;
 		reward.nextScene = sequenceStartNext;
 
