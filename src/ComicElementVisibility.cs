@@ -47,13 +47,13 @@ public class ComicElementVisibility : MonoBehaviour
         List<ComicElementVisibility> childrenList = new List<ComicElementVisibility>(this.transform.childCount);
         for (int i = 0; i < this.transform.childCount; i++)
         {
-            GameObject obj = this.transform.GetChild(i).gameObject;
-            ComicElementVisibility vis = obj.GetComponent<ComicElementVisibility>();
+            GameObject childObject = this.transform.GetChild(i).gameObject;
+            ComicElementVisibility vis = childObject.GetComponent<ComicElementVisibility>();
             if (vis == null)
             {
                 // Children without this component get one, so the fade reaches the whole hierarchy
                 // recursively.
-                vis = obj.AddComponent<ComicElementVisibility>();
+                vis = childObject.AddComponent<ComicElementVisibility>();
             }
             childrenList.Add(vis);
         }
