@@ -52,11 +52,11 @@ public class DeckBuilderListElement : MonoBehaviour, ISubmitHandler, ICancelHand
 		{
 			// Clamped to 0..Available, e.g. with 2 available, setting 3 stores 2, and decrementing
 			// at 0 stays at 0.
-			int newnum = Mathf.Clamp(value, 0, Available);
-			if (newnum != DeckBuilder.Current.Editing.cards[Index].number) {
+			int newNumber = Mathf.Clamp(value, 0, Available);
+			if (newNumber != DeckBuilder.Current.Editing.cards[Index].number) {
 				// The entry is written back into the list so the new count lands in Editing.
 				CardListElement element = DeckBuilder.Current.Editing.cards[Index];
-				element.number = newnum;
+				element.number = newNumber;
 				DeckBuilder.Current.Editing.cards[Index] = element;
 				// Only a real change marks the deck dirty and refreshes the row.
 				DeckBuilder.Current.IsDirty = true;

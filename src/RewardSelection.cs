@@ -134,9 +134,9 @@ public class RewardSelection : MonoBehaviour, ICancelHandler, IMenuButtonHandler
 						// The element is read, changed and written back, which is required if
 						// CardListElement is a struct, since otherwise the increment would be
 						// lost.
-						CardListElement cle = collected.cards[collectedIndex];
-						cle.number++;
-						collected.cards[collectedIndex] = cle;
+						CardListElement collectedElement = collected.cards[collectedIndex];
+						collectedElement.number++;
+						collected.cards[collectedIndex] = collectedElement;
 					}
 
 					CardModel card = CardFactory.Instance.CreateCardInstance(cardCode, false);
