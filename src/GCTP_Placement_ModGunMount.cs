@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 /// <summary>
 /// Trait for a card that mounts onto an empty player deploy slot and marks it with a "mountType"
 /// string property.
